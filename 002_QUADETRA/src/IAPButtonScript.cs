@@ -1,0 +1,9 @@
+using UnityEngine.SceneManagement;
+
+public class IAPButtonScript : BaseButtonScript
+{
+    protected override void ButtonClickAction()
+    {
+        SceneManager.LoadScene("IAPScene");
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine.SceneManagement;
+
+public class InfoButtonScript : BaseButtonScript
+{
+    protected override void ButtonClickAction()
+    {
+        SceneManager.LoadScene("InfoScene");
+    }
+}

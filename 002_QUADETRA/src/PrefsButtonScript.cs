@@ -1,0 +1,9 @@
+using UnityEngine.SceneManagement;
+
+public class PrefsButtonScript : BaseButtonScript
+{
+    protected override void ButtonClickAction()
+    {
+        SceneManager.LoadScene("PrefsScene");
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine.SceneManagement;
+
+public class SessionButtonScript : BaseButtonScript
+{
+    protected override void ButtonClickAction()
+    {
+        SceneManager.LoadScene("SessionScene");
+    }
+}
