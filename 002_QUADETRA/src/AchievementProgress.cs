@@ -1,0 +1,7 @@
+/// <summary>
+/// An achievement's progress, shown by SelectedAchievement and PartialScore.
+/// </summary>
+public class AchievementProgress
+{
+	// placeholder: issue [achievements]
+}

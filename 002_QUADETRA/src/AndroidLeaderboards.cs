@@ -1,0 +1,5 @@
+public enum AndroidLeaderboards
+{
+	Classic,
+	Timed
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A row of the classic mode's level table.
+/// </summary>
+public class ClassicLevel : Level
+{
+}

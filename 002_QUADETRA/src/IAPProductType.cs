@@ -1,0 +1,5 @@
+public enum IAPProductType
+{
+	Consumable,
+	NonConsumable
+}

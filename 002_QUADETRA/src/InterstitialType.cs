@@ -1,0 +1,5 @@
+public enum InterstitialType
+{
+	None,
+	CrossPromotion
+}

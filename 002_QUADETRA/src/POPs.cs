@@ -1,0 +1,7 @@
+/// <summary>
+/// Points of promotion; each name equals the server's POP name.
+/// </summary>
+public enum POPs
+{
+	G
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PartialScore : MonoBehaviour
+{
+	public void Init(AchievementProgress progress) { } // placeholder: issue [achievements]
+}

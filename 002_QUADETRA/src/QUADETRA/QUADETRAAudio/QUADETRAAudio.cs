@@ -1,0 +1,4 @@
+// The namespace is imported by ScoreCalculator, PurchaseManager and ToggleSoundScript; nothing in it is used.
+namespace QUADETRA.QUADETRAAudio
+{
+}

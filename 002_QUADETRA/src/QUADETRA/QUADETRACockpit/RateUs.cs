@@ -1,0 +1,7 @@
+namespace QUADETRA.QUADETRACockpit
+{
+	public static class RateUs
+	{
+		public static void Activate() { } // placeholder: issue [social]
+	}
+}

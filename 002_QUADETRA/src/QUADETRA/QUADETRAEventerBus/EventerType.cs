@@ -1,0 +1,13 @@
+namespace QUADETRA.QUADETRAEventerBus
+{
+	public enum EventerType
+	{
+		BannerClicked,
+		InterstitialClicked,
+		InterstitialDismissed,
+		InterstitialWillShow,
+		NoCallForPromotion,
+		RewardedVideoFinishedWithReward,
+		RewardedVideoStarted
+	}
+}

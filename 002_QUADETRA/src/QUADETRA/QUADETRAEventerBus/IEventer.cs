@@ -1,0 +1,7 @@
+namespace QUADETRA.QUADETRAEventerBus
+{
+	public interface IEventer
+	{
+		EventerType Type { get; }
+	}
+}

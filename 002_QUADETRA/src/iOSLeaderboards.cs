@@ -1,0 +1,5 @@
+public enum iOSLeaderboards
+{
+	Classic,
+	Timed
+}

@@ -1,0 +1,28 @@
+// Shared by all tests: one process, so runs are serial and each test gets its own data folder.
+using System;
+using System.IO;
+using UnityEngine.Hosting;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class TestHost
+{
+	/// <summary>Starts a program ("game" or "cockpit") on a fresh data folder, as a user would.</summary>
+	public static string Start(string mode, string data = null, int seed = 1)
+	{
+		data ??= Path.Combine(Path.GetTempPath(), "quadetra-tests", Guid.NewGuid().ToString("N"));
+		App.Start(mode, data, seed);
+		return data;
+	}
+
+	public static void Run(params string[] commands)
+	{
+		foreach (var c in commands) App.Command(c);
+	}
+
+	public static void Until(Func<bool> condition, int maxFrames = 3000)
+	{
+		Assert.True(Host.RunUntil(condition, maxFrames), "condition not reached in " + maxFrames + " frames");
+	}
+}
