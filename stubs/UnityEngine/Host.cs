@@ -166,7 +166,7 @@ namespace UnityEngine.Hosting
 
 		static void Show(GameObject g, int depth, StringBuilder sb)
 		{
-			if (!g.activeInHierarchy) return;
+			if (!g.activeInHierarchy || (g.hideFlags & HideFlags.HideInHierarchy) != 0) return;
 			sb.Append(' ', depth * 2).Append(g.name);
 			foreach (UI.Text t in g.GetComponents<UI.Text>())
 				if (t.enabled) sb.Append(" \"").Append((t.text ?? "").Replace("\n", "\\n")).Append('"');
