@@ -38,7 +38,10 @@ public static class App
 	static void StartServer(string dataDir)
 	{
 		Server?.Stop();
-		var url = new Uri(QUADETRA.QUADETRACockpit.CockpitSettings.Instance.ServerUrl);
+		// QUADETRA_SERVER_URL points a run at another port of this machine (runs side by side).
+		var settings = QUADETRA.QUADETRACockpit.CockpitSettings.Instance;
+		settings.ServerUrl = Environment.GetEnvironmentVariable("QUADETRA_SERVER_URL") ?? settings.ServerUrl;
+		var url = new Uri(settings.ServerUrl);
 		Server = CockpitServer.Server.Start(url.Port, Path.Combine(dataDir, "server"));
 	}
 

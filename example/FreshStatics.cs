@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 
 static class FreshStatics
 {
@@ -17,8 +18,18 @@ static class FreshStatics
 		{
 			foreach (var f in t.GetFields(Statics).Where(f => !f.IsLiteral && !f.IsInitOnly))
 				f.SetValue(null, null);
-			t.TypeInitializer?.Invoke(null, null);
+			if (t.TypeInitializer != null) RunInitializer(t);
 		}
+	}
+
+	// TypeInitializer.Invoke does nothing once the type is initialized; a call from a dynamic method runs it again.
+	static void RunInitializer(Type t)
+	{
+		var run = new DynamicMethod("cctor", null, Type.EmptyTypes, t, true);
+		ILGenerator il = run.GetILGenerator();
+		il.Emit(OpCodes.Call, t.TypeInitializer);
+		il.Emit(OpCodes.Ret);
+		run.Invoke(null, null);
 	}
 
 	static List<Type> Collect(Assembly game)

@@ -418,12 +418,24 @@ public class GameManager : MonoBehaviour
 		Animations.MoveFromTop(innerRing[i], Animations.GetCirclePosition(i, innerRing.Length), animationTime / 4f, callback);
 	}
 	
-	// Given a stack (removed) of marbles to remove and an array to reuse, this
-	// function removes the proper marbles, forwards the rest of the marbles to 
-	// take a new place, inserts new marbles. If this triggers a new sequence,
-	// then the end of this function all continues with a recursive call
+	// Given a stack (removed) of marbles to remove, a stack (reuse) of marbles to reuse and the
+	// rest of the marbles in ring order, this function removes the proper marbles, forwards the
+	// rest to close up from index 0 and waits for both animations; then a new sequence continues
+	// with a recursive call, else new marbles are inserted in the empty slots at the end
 	IEnumerator RemoveMarbles(Stack<Marble> removed, Stack<Marble> reuse, List<Marble> marbles, int round)
 	{
+		foreach(Marble m in removed){
+			score.AddColor(m.logic.color);
+			m.PlayRemovalAnimation();
+		}
+		score.SubScore();
+		for(int i = 0; i < innerRing.Length; i++){
+			if(i < marbles.Count)
+				PlaceMarble(marbles[i], i, 0, 1);
+			else innerRing[i] = null;
+		}
+		// The removed marbles are reused only after their removal animation has ended.
+		yield return new WaitForSeconds(animationTime);
 		marbles.Clear();
 		Stack<Marble> temp = new Stack<Marble>();
 		// Priority order: shuffle orbs (-3), then copy orbs (-2), then plain runs. Only one kind

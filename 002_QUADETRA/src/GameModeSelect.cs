@@ -1,16 +1,37 @@
 using UnityEngine;
 
 /// <summary>
-/// The menu's mode chooser (classic or timed).
+/// The menu's mode chooser (classic or timed): shows the chosen mode and gives its colour.
 /// </summary>
 public class GameModeSelect : MonoBehaviour
 {
-	public static void Init() { } // placeholder: issue [round]
+	static GameModeSelect instance;
+
+	public GameObject classic, timed;		//Shown while their mode is chosen
+	public Color classicColor, timedColor;
+
+	void Awake()
+	{
+		instance = this;
+	}
+
+	public static void Init()
+	{
+		bool isClassic = GameSceneManager.IsClassicMode();
+		instance.classic.SetActive(isClassic);
+		instance.timed.SetActive(!isClassic);
+	}
+
 	public static void HidePrice() { } // placeholder: issue [timed]
-	public static Color GetColor() { return Color.white; } // placeholder: issue [round]
+
+	public static Color GetColor()
+	{
+		return GameSceneManager.IsClassicMode() ? instance.classicColor : instance.timedColor;
+	}
 
 	public static void SetClassic()
 	{
-		GameSceneManager.SetClassicMode(true); // placeholder: issue [round]
+		GameSceneManager.SetClassicMode(true);
+		Init();
 	}
 }

@@ -7,5 +7,10 @@ public class SmallMarble : MonoBehaviour
 {
 	public SpriteRenderer background;
 
-	public void Init(int place) { } // placeholder: issue [round]
+	// Takes its slot on the ring at normal size; GameManager shows it, tinted, while it is a target.
+	public void Init(int place)
+	{
+		transform.localPosition = Animations.GetCirclePosition(place, GameManager.instance.outerRing.Length);
+		transform.localScale = Vector3.one;
+	}
 }

@@ -1,6 +1,7 @@
 // Stand-in for the game's services ("Cockpit") server: a small HttpListener on 127.0.0.1 that registers, updates
-// and deletes users (kept in users.json in its data folder), serves the promotions of its own promotions.json,
-// a blank PNG for every creative, and accepts logs. Each request is logged to the console.
+// and deletes users (kept in users.json in its data folder), serves a user's data for a game (the game's parameters),
+// the promotions of its own promotions.json and a blank PNG for every creative, and accepts logs. Each request is
+// logged to the console.
 using System;
 using System.IO;
 using System.Linq;
@@ -100,7 +101,7 @@ namespace CockpitServer
 				Register(Form(body), response);
 				return;
 			}
-			if (route != "PUT users/*" && route != "DELETE users/*/games/*" && route != "GET users/*/games/*/promotions" && route != "POST users/*/games/*/logs")
+			if (route != "PUT users/*" && route != "DELETE users/*/games/*" && route != "GET users/*/games/*" && route != "GET users/*/games/*/promotions" && route != "POST users/*/games/*/logs")
 			{
 				Console.WriteLine("SERVER: no such address " + request.HttpMethod + " " + request.Url.AbsolutePath);
 				Reply(response, Fail("Not found"), 404);
@@ -131,6 +132,11 @@ namespace CockpitServer
 				Save();
 				Console.WriteLine("SERVER: deleted the data of user " + id + " for game " + game);
 				Reply(response, Success(null));
+			}
+			else if (route == "GET users/*/games/*")
+			{
+				Console.WriteLine("SERVER: parameters of game " + game + " sent to user " + id);
+				Reply(response, new JsonObject { ["status"] = "success", ["data"] = games[game]?.DeepClone() ?? new JsonObject() });
 			}
 			else if (route == "GET users/*/games/*/promotions")
 			{

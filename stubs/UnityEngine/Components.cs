@@ -19,6 +19,8 @@ namespace UnityEngine
 	{
 		Material mat;
 		public bool enabled { get; set; } = true;
+		public int sortingOrder { get; set; }
+		public string sortingLayerName { get; set; } = "Default";
 		public Material material { get { return mat ??= new Material(); } set { mat = value; } }
 		public Material sharedMaterial { get { return material; } set { mat = value; } }
 		// 100 world units per unit of scale (the game's sprites are about 100 pixels at 1 pixel per unit).

@@ -1,5 +1,6 @@
 // The host's side of the engine stand-in: the part Unity keeps internal (reset, scene and prefab registries,
-// the frame loop, input, queries). Used by example/ and tests/, never by the game's code. See notes/HOST-API.md.
+// the frame loop, input, queries). Used by example/ and tests/; the game's only use is Loom marking its worker
+// threads with BeginWork/EndWork, so that fixed-step frames wait for them.
 using System;
 using System.Collections.Generic;
 using System.Text;

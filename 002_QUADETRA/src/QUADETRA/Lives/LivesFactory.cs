@@ -1,9 +1,21 @@
+using System.Collections.Generic;
+
 namespace QUADETRA.Lives
 {
 	public static class LivesFactory
 	{
-		private static readonly LivesManager manager = new LivesManager();
+		private static Dictionary<LivesIdentifiers, LivesManager> managers = new Dictionary<LivesIdentifiers, LivesManager>();
 
-		public static LivesManager Get(LivesIdentifiers id) { return manager; } // placeholder: issue [lives]
+		// One shared manager per identifier, so the scene and every view hear the same events.
+		public static LivesManager Get(LivesIdentifiers id)
+		{
+			LivesManager manager;
+			if (!managers.TryGetValue(id, out manager))
+			{
+				manager = new LivesManager(id.ToString());
+				managers[id] = manager;
+			}
+			return manager;
+		}
 	}
 }

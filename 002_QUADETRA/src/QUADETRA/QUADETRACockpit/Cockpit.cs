@@ -282,6 +282,8 @@ namespace QUADETRA.QUADETRACockpit
 		private void HandleOnGameInitialized ()
 		{
 			QUADETRALogger.Logger.d (QUADETRALogger.Logger.Type.Cockpit, "Game initialized");
+			// Set here too: a synchronous initialization runs this before InitGame's assignment returns.
+			game = Game.Instance;
 
 			cockpitProgress.StepReached();
 			// Unsubscribing keeps any later raise of Game.OnInitialized from restarting the device
@@ -308,6 +310,7 @@ namespace QUADETRA.QUADETRACockpit
 		private void HandleOnDeviceInitialized ()
 		{
 			QUADETRALogger.Logger.d (QUADETRALogger.Logger.Type.Cockpit, "Device initialized");
+			device = Device.Instance;
 
 			cockpitProgress.StepReached();
 			Device.OnInitialized -= HandleOnDeviceInitialized;

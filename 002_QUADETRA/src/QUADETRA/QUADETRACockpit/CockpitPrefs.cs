@@ -1,22 +1,55 @@
+using QUADETRA.QUADETRAExtendedPlayerPrefs;
+
 namespace QUADETRA.QUADETRACockpit
 {
 	/// <summary>
-	/// The Cockpit's stored state.
+	/// The Cockpit's stored state, kept in the player prefs.
 	/// </summary>
 	public static class CockpitPrefs
 	{
-		public static bool AdsFree { get; set; } // placeholder: issue [cockpit] (kept in memory only)
-		public static bool OutFromAppForActions { get; set; } // placeholder: issue [cockpit] (kept in memory only)
-		public static int UserId { get; set; } // placeholder: issue [cockpit] (kept in memory only)
+		public static bool AdsFree
+		{
+			get { return ExtendedPlayerPrefs.GetBool("cockpit_ads_free"); }
+			set { ExtendedPlayerPrefs.SetBool("cockpit_ads_free", value); }
+		}
+
+		public static bool OutFromAppForActions
+		{
+			get { return ExtendedPlayerPrefs.GetBool("cockpit_out_for_actions"); }
+			set { ExtendedPlayerPrefs.SetBool("cockpit_out_for_actions", value); }
+		}
+
+		public static int UserId
+		{
+			get { return ExtendedPlayerPrefs.GetInt("cockpit_user_id"); }
+			set { ExtendedPlayerPrefs.SetInt("cockpit_user_id", value); }
+		}
 
 		public static bool RateUsAlreadyRatedOrDeclined { get { return false; } } // placeholder: issue [social]
 		public static int RateUsCounter { get { return 0; } } // placeholder: issue [social]
 
 		public static string ReplaceMessageVars(string text) { return text; } // placeholder: issue [social]
 
-		public static long GetCrossPromotionLastUpdated(POPs pop) { return 0; } // placeholder: issue [cockpit]
-		public static void SetCrossPromotionLastUpdated(POPs pop, long value) { } // placeholder: issue [cockpit]
-		public static int GetCrossPromotionLastLocationInQueue(POPs pop) { return 0; } // placeholder: issue [cockpit]
-		public static void SetCrossPromotionLastLocationInQueue(POPs pop, int value) { } // placeholder: issue [cockpit]
+		// A long does not fit a pref, so the stamp is kept as text.
+		public static long GetCrossPromotionLastUpdated(POPs pop)
+		{
+			long value;
+			return long.TryParse(ExtendedPlayerPrefs.GetString("cp_last_updated_" + pop), out value) ? value : 0;
+		}
+
+		public static void SetCrossPromotionLastUpdated(POPs pop, long value)
+		{
+			ExtendedPlayerPrefs.SetString("cp_last_updated_" + pop, value.ToString());
+		}
+
+		public static int GetCrossPromotionLastLocationInQueue(POPs pop)
+		{
+			return ExtendedPlayerPrefs.GetInt("cp_last_location_" + pop);
+		}
+
+		public static void SetCrossPromotionLastLocationInQueue(POPs pop, int value)
+		{
+			ExtendedPlayerPrefs.SetInt("cp_last_location_" + pop, value);
+		}
 	}
 }

@@ -1,18 +1,33 @@
+using System.Globalization;
+using System.Runtime.InteropServices;
 using QUADETRA.QUADETRAUtils;
+using UnityEngine;
 
 namespace QUADETRA.QUADETRACockpit
 {
+	/// <summary>
+	/// What the Cockpit server is told about this device; read at once.
+	/// </summary>
 	public class Device : SyncObject<Device>
 	{
-		public string DeviceIdentifier { get { return string.Empty; } } // placeholder: issue [cockpit]
-		public string DeviceModel { get { return string.Empty; } } // placeholder: issue [cockpit]
-		public string SystemVersion { get { return string.Empty; } } // placeholder: issue [cockpit]
-		public string Language { get { return string.Empty; } } // placeholder: issue [cockpit]
-		public string Location { get { return string.Empty; } } // placeholder: issue [cockpit]
-		public string GameVersion { get { return string.Empty; } } // placeholder: issue [cockpit]
-		public bool DeviceJailbroken { get { return false; } } // placeholder: issue [cockpit]
+		public string DeviceIdentifier { get; private set; }
+		public string DeviceModel { get; private set; }
+		public string SystemVersion { get; private set; }
+		public string Language { get; private set; }
+		public string Location { get; private set; }
+		public string GameVersion { get; private set; }
+		public bool DeviceJailbroken { get; private set; }
 
-		protected override void AcquireData() { } // placeholder: issue [cockpit]
+		protected override void AcquireData()
+		{
+			DeviceIdentifier = SystemInfo.deviceUniqueIdentifier;
+			DeviceModel = RuntimeInformation.RuntimeIdentifier;
+			SystemVersion = RuntimeInformation.OSDescription;
+			Language = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
+			Location = RegionInfo.CurrentRegion.TwoLetterISORegionName;
+			GameVersion = CockpitVersion.Build + CockpitVersion.Patch;
+			DeviceJailbroken = false;
+		}
 
 		public override string ToString()
 		{

@@ -2,12 +2,19 @@ using QUADETRA.QUADETRAUtils;
 
 namespace QUADETRA.QUADETRACockpit
 {
+	/// <summary>
+	/// This game as the Cockpit server knows it (CockpitSettings); ready at once.
+	/// </summary>
 	public class Game : SyncObject<Game>
 	{
-		public int Id { get { return 0; } } // placeholder: issue [cockpit]
-		public string Platform { get { return string.Empty; } } // placeholder: issue [cockpit]
+		public int Id { get; private set; }
+		public string Platform { get; private set; }
 
-		protected override void AcquireData() { } // placeholder: issue [cockpit]
+		protected override void AcquireData()
+		{
+			Id = CockpitSettings.Instance.GameId;
+			Platform = CockpitSettings.Instance.Platform;
+		}
 
 		public override string ToString()
 		{

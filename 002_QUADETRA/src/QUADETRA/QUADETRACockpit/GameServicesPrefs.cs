@@ -1,3 +1,5 @@
+using QUADETRA.QUADETRAExtendedPlayerPrefs;
+
 namespace QUADETRA.QUADETRACockpit
 {
 	/// <summary>
@@ -5,10 +7,26 @@ namespace QUADETRA.QUADETRACockpit
 	/// </summary>
 	public static class GameServicesPrefs
 	{
-		public static bool ConnectedBefore { get; set; } // placeholder: issue [cockpit] (kept in memory only)
-		public static bool UserAuthenticated { get; set; } // placeholder: issue [cockpit] (kept in memory only)
+		public static bool ConnectedBefore
+		{
+			get { return ExtendedPlayerPrefs.GetBool("gs_connected_before"); }
+			set { ExtendedPlayerPrefs.SetBool("gs_connected_before", value); }
+		}
 
-		public static string GetScore(string leaderboardId) { return null; } // placeholder: issue [cockpit]
-		public static void SetScore(string leaderboardId, string value) { } // placeholder: issue [cockpit]
+		public static bool UserAuthenticated
+		{
+			get { return ExtendedPlayerPrefs.GetBool("gs_user_authenticated"); }
+			set { ExtendedPlayerPrefs.SetBool("gs_user_authenticated", value); }
+		}
+
+		public static string GetScore(string leaderboardId)
+		{
+			return ExtendedPlayerPrefs.GetString("gs_score_" + leaderboardId, null);
+		}
+
+		public static void SetScore(string leaderboardId, string value)
+		{
+			ExtendedPlayerPrefs.SetString("gs_score_" + leaderboardId, value);
+		}
 	}
 }

@@ -25,6 +25,11 @@ namespace QUADETRA.QUADETRACockpit
 			return Server + "/users/" + userId + "/games/" + gameId;
 		}
 
+		public static string GameParameters(int userId, int gameId)
+		{
+			return DeleteUserData(userId, gameId);
+		}
+
 		public static string GetUserPromotions(int userId, int gameId)
 		{
 			return DeleteUserData(userId, gameId) + "/promotions";

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.Hosting;
 
 namespace QUADETRA.QUADETRALoom
 {
@@ -27,10 +28,20 @@ namespace QUADETRA.QUADETRALoom
 		public static Thread StartSingleThread(ThreadStart body)
 		{
 			EnsureRunner();
+			// The host's frame waits for running workers, as it does for HTTP, so that what they dispatch
+			// lands in the next frame however fast frames run.
+			Host.BeginWork();
 			Thread thread = new Thread(() =>
 			{
 				worker = true;
-				body();
+				try
+				{
+					body();
+				}
+				finally
+				{
+					Host.EndWork();
+				}
 			});
 			thread.IsBackground = true;
 			thread.Start();
