@@ -22,8 +22,9 @@ public static class App
 		return dir == null ? Directory.GetCurrentDirectory() : dir.FullName;
 	}
 
-	/// <summary>Starts "game" (scene Loading) or "cockpit" (the services' test app) on a data folder.</summary>
-	public static void Start(string mode, string dataDir, int seed)
+	/// <summary>Starts "game" (scene Loading) or "cockpit" (the services' test app) on a data folder;
+	/// beforeFirstScene runs once the folder's prefs are loaded.</summary>
+	public static void Start(string mode, string dataDir, int seed, Action beforeFirstScene = null)
 	{
 		Directory.CreateDirectory(dataDir);
 		Host.Reset(dataDir, Path.Combine(Root, "002_QUADETRA", "StreamingAssets"), Path.Combine(Root, "002_QUADETRA", "Resources"), seed);
@@ -31,6 +32,7 @@ public static class App
 		started = true;
 		Scenes.Register();
 		StartServer(dataDir);
+		beforeFirstScene?.Invoke();
 		SceneManager.LoadScene(mode == "cockpit" ? Scenes.CockpitFirst : "Loading");
 		Host.Frame();
 	}

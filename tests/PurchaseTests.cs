@@ -73,7 +73,7 @@ public class PurchaseTests : IDisposable
 		StartMain();
 		TestHost.Run("tap Main/Menu/Tabs/Shop");
 		foreach (string item in new[] { "GetAll", "InfinitePowerups", "EndlessPlays", "TimeMode", "RemoveAds" })
-			Assert.Contains("purchase failde for item", Said("tap Main/Menu/Shop/" + item));
+			Assert.Contains("IAP: purchase failed", Said("tap Main/Menu/Shop/" + item));
 		Assert.False(GameSceneManager.IsUnlimitedPowerupsActivated() || GameSceneManager.IsInfiniteLife() || GameSceneManager.IsTimeModeOpened() || Cockpit.AdsFree);
 		Assert.Equal("$5.99", Shown("Main/Menu/Shop/GetAll/Price"));
 		Assert.False(Host.Find("Main/WaitForStore").activeSelf);

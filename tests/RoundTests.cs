@@ -14,10 +14,6 @@ public class RoundTests
 	static void StartMain()
 	{
 		TestHost.Start("game");
-		Host.Wait(1);
-		if (Host.CurrentScene != "Main") { typeof(LoadingSequance).GetField("pending", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Object.FindObjectOfType<LoadingSequance>(), 99); DataManager.GetClassicReleaseManager(() => {}); DataManager.GetTimedReleaseManager(() => {}); LoadingSequance.Initialized = true; UnityEngine.SceneManagement.SceneManager.LoadScene("Main"); } // TEMP
-		Host.RunUntil(() => Host.CurrentScene == "Main" && MenuManager.IsHome());
-		System.IO.File.AppendAllText("/tmp/dbg.txt", "=====" + Host.CurrentScene + "\n" + Host.Show() + string.Join("\n", Host.Exceptions));
 		TestHost.Until(() => Host.CurrentScene == "Main" && MenuManager.IsHome());
 	}
 

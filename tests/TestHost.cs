@@ -1,6 +1,7 @@
 // Shared by all tests: one process, so runs are serial and each test gets its own data folder.
 using System;
 using System.IO;
+using QUADETRA.QUADETRAExtendedPlayerPrefs;
 using UnityEngine.Hosting;
 using Xunit;
 
@@ -8,11 +9,12 @@ using Xunit;
 
 public static class TestHost
 {
-	/// <summary>Starts a program ("game" or "cockpit") on a fresh data folder, as a user would.</summary>
-	public static string Start(string mode, string data = null, int seed = 1)
+	/// <summary>Starts a program ("game" or "cockpit") on a fresh data folder, as a user would: a returning
+	/// player who has played the tutorial, unless firstLaunch.</summary>
+	public static string Start(string mode, string data = null, int seed = 1, bool firstLaunch = false)
 	{
 		data ??= Path.Combine(Path.GetTempPath(), "quadetra-tests", Guid.NewGuid().ToString("N"));
-		App.Start(mode, data, seed);
+		App.Start(mode, data, seed, firstLaunch ? null : () => ExtendedPlayerPrefs.SetBool(TutorialManager.DONE_KEY, true));
 		return data;
 	}
 

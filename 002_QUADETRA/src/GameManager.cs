@@ -136,7 +136,7 @@ public class GameManager : MonoBehaviour
 			innerRing[0].transform.position = Vector2.zero;
 			Animations.MoveElastic(innerRing[0], Animations.GetCirclePosition(0, innerRing.Length), animationTime, () => {
 				innerRing[0].PlayBlinkAnimation();
-				if(!GameSceneManager.IsClassicMode() && !tutorial.active)
+				if(!GameSceneManager.IsClassicMode() && !tutorial.active && zeroTouches)
 					timeFreeze.SetActive(true);
 			});
 

@@ -15,6 +15,7 @@ public static partial class Scenes
 	static partial void BuildAchievements(GameObject page, SelectedAchievement details, NewAchievement notice);
 	static partial void BuildShop(GameObject page, GameObject removeAds);
 	static partial void BuildSettings(GameObject page);
+	static partial void BuildAds(GameSceneManager scenes);	// the banner and the wait-for-ad block
 
 	// Host side: what the screen shows of an object that Unity would only draw (a colour, a sprite).
 	public class Look : Text
@@ -81,6 +82,7 @@ public static partial class Scenes
 		BuildAchievements(Host.Find("Main/Menu/Achievements"), Host.Find("Main/Menu/Achievements/Details").GetComponent<SelectedAchievement>(), gm.newAchievement);
 		BuildShop(Host.Find("Main/Menu/Shop"), scenes.banner.removeAds);
 		BuildSettings(Host.Find("Main/Menu/Settings"));
+		BuildAds(scenes);
 	}
 
 	// Kept across scene loads (MusicManager.Awake); shows the music playing.

@@ -1,11 +1,28 @@
 using System.Collections.Generic;
+using Facebook.Unity;
 using QUADETRA.QUADETRAUtils;
 
 namespace QUADETRA.QUADETRACockpit
 {
+	/// <summary>
+	/// Facebook's app events and posts. The Cockpit makes it at start, which starts the SDK; it lives across scenes.
+	/// </summary>
 	public class FacebookManager : SingletonGO<FacebookManager>
 	{
-		public static void LogAppEvent(string name, Dictionary<string, object> parameters = null) { } // placeholder: issue [social]
-		public static void Post(string message) { } // placeholder: issue [social]
+		void Awake()
+		{
+			DontDestroyOnLoad(gameObject);
+			FB.Init(null);
+		}
+
+		public static void LogAppEvent(string name, Dictionary<string, object> parameters = null)
+		{
+			FB.LogAppEvent(name, null, parameters);
+		}
+
+		public static void Post(string message)
+		{
+			FB.ShareLink(contentDescription: message);
+		}
 	}
 }
