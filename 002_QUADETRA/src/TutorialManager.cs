@@ -16,8 +16,8 @@ public class TutorialManager : MonoBehaviour
 	public global::WelcomeAnimation welcome;
 	public GameObject[] hideDuringTutorial;
 
-	// The first round's colour per slot (0 red, 1 orange, 2 yellow, 3 green, 4 blue), then the colours that refill
-	// the ring after each clear. Each step's orb: its first slot, its number, whether it jumps back, its hint.
+	// The first round's colour per slot, then the colours that refill the ring after each clear.
+	// Each step's orb: its first slot, its number, whether it jumps back, and its hint.
 	static readonly int[] ring = { 1, 2, 2, 4, 2, 3, 1, 3, 1, 1, 0, 3 }, refill = { 2, 4, 0, 2, 3, 3, 3, 2, 2 };
 	static readonly int[] slots = { 6, 4, 11 }, numbers = { 2, 3, 4 };
 	static readonly bool[] back = { false, true, false };

@@ -25,10 +25,25 @@ namespace QUADETRA.QUADETRACockpit
 			set { ExtendedPlayerPrefs.SetInt("cockpit_user_id", value); }
 		}
 
-		public static bool RateUsAlreadyRatedOrDeclined { get { return false; } } // placeholder: issue [social]
-		public static int RateUsCounter { get { return 0; } } // placeholder: issue [social]
+		public static bool RateUsAlreadyRatedOrDeclined
+		{
+			get { return ExtendedPlayerPrefs.GetBool("cockpit_rateus_done"); }
+			set { ExtendedPlayerPrefs.SetBool("cockpit_rateus_done", value); }
+		}
 
-		public static string ReplaceMessageVars(string text) { return text; } // placeholder: issue [social]
+		// RateUs activations since the last time it asked.
+		public static int RateUsCounter
+		{
+			get { return ExtendedPlayerPrefs.GetInt("cockpit_rateus_counter"); }
+			set { ExtendedPlayerPrefs.SetInt("cockpit_rateus_counter", value); }
+		}
+
+		// "[Game Name]" (or "[GameName]") becomes the game's name from the Cockpit settings.
+		public static string ReplaceMessageVars(string text)
+		{
+			string name = CockpitSettings.Instance.GameName;
+			return text.Replace("[Game Name]", name).Replace("[GameName]", name);
+		}
 
 		// A long does not fit a pref, so the stamp is kept as text.
 		public static long GetCrossPromotionLastUpdated(POPs pop)

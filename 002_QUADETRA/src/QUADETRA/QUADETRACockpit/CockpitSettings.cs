@@ -12,6 +12,8 @@ namespace QUADETRA.QUADETRACockpit
 		public List<string> ProgressTexts = new List<string> { "Loading" };
 		public string FlurryAndroidAPIKey = "";
 		public string ShareSRDGameID = "";
+		public string GameName = "Enso";
+		public string StoreUrl = "market://details?id=com.example.enso";
 		public string ServerUrl = "http://127.0.0.1:8765";
 		public int GameId = 1;
 		public string Platform = "android";

@@ -1,0 +1,87 @@
+using QUADETRA.QUADETRACockpit;
+using QUADETRA.QUADETRAUtils;
+using UnityEngine;
+using UnityEngine.Hosting;
+using UnityEngine.SocialPlatforms;
+using UnityEngine.UI;
+using Xunit;
+using static AchievementManager;
+
+public class AchievementTests
+{
+	static string StartMain(string data = null)
+	{
+		data = TestHost.Start("game", data);
+		TestHost.Until(() => Host.CurrentScene == "Main" && MenuManager.IsHome());
+		return data;
+	}
+
+	static bool On(string path) => Host.Find(path).activeInHierarchy;
+	static string Text(string path) => Host.Find(path).GetComponent<Text>().text;
+	static int Uses => Host.Find("Main/Game/Powerups/Buttons/AddMoves").GetComponent<Powerup>().usesTotal;
+
+	[Fact]
+	public void AComboOfThreeUnlocksWaitsOnTheMenuShowsItsDetailsAndIsCollected()
+	{
+		StartMain();
+		TestHost.Run("tap Main/Menu/Home/Play", "wait 1");
+		// The green 3 lands on slot 8 beside two greens; closing up joins three blues, then three oranges.
+		int[] colors = { 0, 5, 2, 1, 4, 3, 4, 3, 3, 4, 1, 1 };
+		for (int i = 0; i < 12; i++)
+			GameManager.instance.innerRing[i].Init(colors[i], i == 5 ? 3 : 1, i);
+		TestHost.Run("drag Main/Game/Ring/Marble5 Main/Game/Ring/Target8");
+		TestHost.Until(() => On("Main/NewAchievement"));
+		Assert.Equal("Combo x3", Text("Main/NewAchievement/Title"));
+		TestHost.Until(() => !GameManager.animated);
+
+		TestHost.Run("tap Main/Game/Restart", "tap Main/Game/RestartDialog/Yes", "tap Main/Game/GameOver/Menu");
+		Assert.True(On("Main/Menu/Tabs/Achievements/New"));
+		TestHost.Run("tap Main/Menu/Tabs/Achievements", "tap Main/Menu/Achievements/Badges/HighestScore1");
+		Assert.Equal("Reach a best score of 200 in classic mode.", Text("Main/Menu/Achievements/Details/Hint"));
+		Assert.Matches("^[1-9][0-9]* / 200$", Text("Main/Menu/Achievements/Details/Progress"));
+		Assert.False(On("Main/Menu/Achievements/Details/Share"));
+		TestHost.Run("tap Main/Menu/Achievements/Details", "tap Main/Menu/Achievements/Badges/Combo3");
+		Assert.Equal("Combo x3", Text("Main/Menu/Achievements/Details/Title"));
+		Assert.True(On("Main/Menu/Achievements/Details/Share"));
+		Assert.False(On("Main/Menu/Achievements/Details/Progress"));
+
+		int uses = Uses;
+		TestHost.Run("key escape", "tap Main/Menu/Achievements/Badges/Combo3/Collect");
+		Assert.False(On("Main/Menu/Achievements/Details"));
+		Assert.True(On("Main/Menu/Achievements/Badges/Combo3/Reward"));
+		Assert.False(On("Main/Menu/Achievements/Badges/Combo3/Collect"));
+		Assert.False(On("Main/Menu/Tabs/Achievements/New"));
+		Assert.Equal(uses + 1, Uses);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void AnAchievementUnlocksOnceCountsToItsTargetAndIsKeptAcrossRestarts()
+	{
+		string data = StartMain();
+		Get(ActionEvents.Combo3).Achieve();
+		Get(ActionEvents.Combo3).Achieve();
+		Assert.Single(waitingToCollect);
+		Get(ProgressEvents.PointsSpent).Increase(24);
+		Assert.False(Get(ProgressEvents.PointsSpent).Achieved());
+
+		StartMain(data);
+		Assert.True(On("Main/Menu/Tabs/Achievements/New"));
+		Get(ProgressEvents.PointsSpent).Increase(1);
+		Assert.Equal(2, waitingToCollect.Count);
+		TestHost.Run("tap Main/Menu/Tabs/Achievements", "tap Main/Menu/Achievements/Badges/Combo3/Collect");
+		Assert.Single(waitingToCollect);
+
+		StartMain(data);
+		Get(ActionEvents.Combo3).Achieve();
+		Assert.Single(waitingToCollect);
+		Assert.True(Get(ActionEvents.Combo3).Achieved());
+		// After a sign-in the unlocked ones, and the progress of the others, go to game services.
+		Get(ProgressEvents.HighestScore1).Update(50);
+		Singleton<GameServices>.Instance.Authenticate(ok => AchievementStatus());
+		TestHost.Until(() => ((Local)Social.Active).progress.Count == 3, 30);
+		Assert.Equal(100, ((Local)Social.Active).progress["[Combo3 achievement ID]"]);
+		Assert.Equal(25, ((Local)Social.Active).progress["[HighestScore1 achievement ID]"]);
+		Assert.Empty(Host.Exceptions);
+	}
+}
