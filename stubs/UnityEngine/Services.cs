@@ -142,7 +142,6 @@ namespace UnityEngine
 	{
 		static ISocialPlatform active;
 		public static ISocialPlatform Active { get { return active ??= new Local(); } set { active = value; } }
-		public static ILocalUser localUser => Active.localUser;
 		public static void ReportProgress(string achievementID, double progress, Action<bool> callback) { Active.ReportProgress(achievementID, progress, callback); }
 		public static void ReportScore(long score, string board, Action<bool> callback) { Active.ReportScore(score, board, callback); }
 	}
@@ -207,7 +206,6 @@ namespace UnityEngine
 			Console.WriteLine("Android: " + className + "." + methodName + "(" + Join(args) + ")");
 			return Result<T>(className + "." + methodName + "()");
 		}
-		public void CallStatic(string methodName, params object[] args) { Console.WriteLine("Android: " + className + "." + methodName + "(" + Join(args) + ")"); }
 		public T GetStatic<T>(string fieldName)
 		{
 			if (typeof(T) == typeof(string)) return (T)(object)(className + "." + fieldName);
