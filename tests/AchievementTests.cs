@@ -6,6 +6,7 @@ using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 using Xunit;
 using static AchievementManager;
+using static TestHost;
 
 public class AchievementTests
 {
@@ -17,7 +18,6 @@ public class AchievementTests
 	}
 
 	static bool On(string path) => Host.Find(path).activeInHierarchy;
-	static string Text(string path) => Host.Find(path).GetComponent<Text>().text;
 	static int Uses => Host.Find("Main/Game/Powerups/Buttons/AddMoves").GetComponent<Powerup>().usesTotal;
 
 	[Fact]
@@ -31,17 +31,17 @@ public class AchievementTests
 			GameManager.instance.innerRing[i].Init(colors[i], i == 5 ? 3 : 1, i);
 		TestHost.Run("drag Main/Game/Ring/Marble5 Main/Game/Ring/Target8");
 		TestHost.Until(() => On("Main/NewAchievement"));
-		Assert.Equal("Combo x3", Text("Main/NewAchievement/Title"));
+		Assert.Equal("Combo x3", Shown("Main/NewAchievement/Title"));
 		TestHost.Until(() => !GameManager.animated);
 
 		TestHost.Run("tap Main/Game/Restart", "tap Main/Game/RestartDialog/Yes", "tap Main/Game/GameOver/Menu");
 		Assert.True(On("Main/Menu/Tabs/Achievements/New"));
 		TestHost.Run("tap Main/Menu/Tabs/Achievements", "tap Main/Menu/Achievements/Badges/HighestScore1");
-		Assert.Equal("Reach a best score of 200 in classic mode.", Text("Main/Menu/Achievements/Details/Hint"));
-		Assert.Matches("^[1-9][0-9]* / 200$", Text("Main/Menu/Achievements/Details/Progress"));
+		Assert.Equal("Reach a best score of 200 in classic mode.", Shown("Main/Menu/Achievements/Details/Hint"));
+		Assert.Matches("^[1-9][0-9]* / 200$", Shown("Main/Menu/Achievements/Details/Progress"));
 		Assert.False(On("Main/Menu/Achievements/Details/Share"));
 		TestHost.Run("tap Main/Menu/Achievements/Details", "tap Main/Menu/Achievements/Badges/Combo3");
-		Assert.Equal("Combo x3", Text("Main/Menu/Achievements/Details/Title"));
+		Assert.Equal("Combo x3", Shown("Main/Menu/Achievements/Details/Title"));
 		Assert.True(On("Main/Menu/Achievements/Details/Share"));
 		Assert.False(On("Main/Menu/Achievements/Details/Progress"));
 

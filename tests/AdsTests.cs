@@ -5,18 +5,10 @@ using QUADETRA.QUADETRAYosh;
 using UnityEngine.Hosting;
 using UnityEngine.UI;
 using Xunit;
+using static TestHost;
 
 public class AdsTests
 {
-	static string Said(params string[] commands)
-	{
-		TextWriter was = Console.Out;
-		var log = new StringWriter();
-		Console.SetOut(TextWriter.Synchronized(log));
-		try { TestHost.Run(commands); }
-		finally { Console.SetOut(was); }
-		return log.ToString();
-	}
 
 	static void StartAdsScene()
 	{
@@ -25,11 +17,6 @@ public class AdsTests
 		TestHost.Run("tap MainMenuScene/Ads");
 	}
 
-	static void StartMain()
-	{
-		TestHost.Start("game");
-		TestHost.Until(() => Host.Find("Main/Menu/Home")?.activeInHierarchy == true);
-	}
 
 	[Fact]
 	public void C7_InterstitialLeavesAPromotionLogThenBannerOnOffThenRewardedVideo()

@@ -3,10 +3,10 @@ using System.IO;
 using QUADETRA.Lives;
 using UnityEngine.Hosting;
 using Xunit;
+using static TestHost;
 
 public class LivesTests
 {
-	static string Text(string path) => Host.Find(path).GetComponent<UnityEngine.UI.Text>().text;
 
 	static void PlayClassicGames(int n)
 	{
@@ -20,26 +20,22 @@ public class LivesTests
 		TestHost.Start("game");
 		TestHost.Until(() => Host.Find("Main/Menu/Home")?.activeInHierarchy == true);
 		Host.Frames(2);
-		Assert.Equal("X X X X X", Text("Main/Menu/Home/Lives/LivesContainer"));
+		Assert.Equal("X X X X X", Shown("Main/Menu/Home/Lives/LivesContainer"));
 		PlayClassicGames(5);
 		TestHost.Run("tap Main/Menu/Home/Play");
-		Assert.Equal("Refill lives: FREE", Text("Main/Menu/NoLife/RefillTitle"));
+		Assert.Equal("Refill lives: FREE", Shown("Main/Menu/NoLife/RefillTitle"));
 		Assert.False(Host.Find("Main/Menu/NoLife/Play").activeSelf);
-		string left = Text("Main/Menu/Home/Lives/DisplayText");
+		string left = Shown("Main/Menu/Home/Lives/DisplayText");
 		Assert.StartsWith("Next life in 19:", left);
-		Assert.StartsWith("1% . . . .", Text("Main/Menu/Home/Lives/LivesContainer"));
-		TextWriter console = Console.Out, screen = new StringWriter();
-		Console.SetOut(screen);
-		TestHost.Run("pause", "resume");
-		Console.SetOut(console);
-		Assert.Contains("NOTIFICATION scheduled in 59", screen.ToString());
-		Assert.NotEqual(left, Text("Main/Menu/Home/Lives/DisplayText"));
+		Assert.StartsWith("1% . . . .", Shown("Main/Menu/Home/Lives/LivesContainer"));
+		Assert.Contains("NOTIFICATION scheduled in 59", Said("pause", "resume"));
+		Assert.NotEqual(left, Shown("Main/Menu/Home/Lives/DisplayText"));
 
 		TestHost.Run("tap Main/Menu/NoLife/Refill");
-		Assert.Equal("X X X X X", Text("Main/Menu/Home/Lives/LivesContainer"));
+		Assert.Equal("X X X X X", Shown("Main/Menu/Home/Lives/LivesContainer"));
 		PlayClassicGames(5);
 		TestHost.Run("tap Main/Menu/Home/Play", "tap Main/Menu/NoLife/Refill");
-		Assert.Equal("Refill lives: $0.99", Text("Main/Menu/NoLife/RefillTitle"));
+		Assert.Equal("Refill lives: $0.99", Shown("Main/Menu/NoLife/RefillTitle"));
 		Assert.Equal(0, LivesFactory.Get(LivesIdentifiers.Main).GetCurrentLives());
 		Assert.Empty(Host.Exceptions);
 	}

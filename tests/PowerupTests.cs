@@ -4,6 +4,7 @@ using Prime31;
 using UnityEngine.Hosting;
 using UnityEngine.UI;
 using Xunit;
+using static TestHost;
 
 public class PowerupTests : IDisposable
 {
@@ -13,7 +14,6 @@ public class PowerupTests : IDisposable
 	const string Bar = "Main/Game/Powerups/Buttons/", Page = "Main/Game/Store/Page/";
 	static GameManager Gm => GameManager.instance;
 	static Text Hint => PowerupManager.instance.hint;
-	static string Shown(string path) => Host.Find(path).GetComponent<Text>().text;
 	static bool On(string path) => Host.Find(path).activeInHierarchy;
 
 	static string StartMain(string data = null)

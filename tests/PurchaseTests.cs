@@ -6,30 +6,15 @@ using QUADETRA.QUADETRACockpit;
 using UnityEngine.Hosting;
 using UnityEngine.UI;
 using Xunit;
+using static TestHost;
 
 public class PurchaseTests : IDisposable
 {
 	// Whatever a test did to the store, the next finds it unpaid and empty.
 	public void Dispose() => GoogleIAB.TestAnswerPaid = false;
 
-	static string Shown(string path) => Host.Find(path).GetComponent<Text>().text;
 
-	static void StartMain(string data = null)
-	{
-		TestHost.Start("game", data);
-		TestHost.Until(() => Host.CurrentScene == "Main" && MenuManager.IsHome(), 600);
-	}
 
-	// What the game printed (the native alerts among it) while the commands ran.
-	static string Said(params string[] commands)
-	{
-		TextWriter was = Console.Out;
-		var log = new StringWriter();
-		Console.SetOut(log);
-		try { TestHost.Run(commands); }
-		finally { Console.SetOut(was); }
-		return log.ToString();
-	}
 
 	static void OpenIAPScene(List<string> results)
 	{

@@ -4,6 +4,7 @@ using QUADETRA.QUADETRAExtendedPlayerPrefs;
 using UnityEngine;
 using UnityEngine.Hosting;
 using Xunit;
+using static TestHost;
 
 public class RoundTests
 {
@@ -11,11 +12,6 @@ public class RoundTests
 	static GameManager Gm => GameManager.instance;
 	static string Score => Gm.scoreText.text;
 
-	static void StartMain()
-	{
-		TestHost.Start("game");
-		TestHost.Until(() => Host.CurrentScene == "Main" && MenuManager.IsHome());
-	}
 
 	// Plays, then lays a known board (colour, jump per slot) over the dealt one.
 	static void Play(params (int color, int jump)[] board)

@@ -7,29 +7,14 @@ using UnityEngine;
 using UnityEngine.Hosting;
 using UnityEngine.UI;
 using Xunit;
+using static TestHost;
 
 public class SocialTests
 {
 	static GameManager Gm => GameManager.instance;
-	static string Text(string path) => Host.Find(path).GetComponent<Text>().text;
-	static string Ring => Text("Main/Game/Ring");
+	static string Ring => Shown("Main/Game/Ring");
 
-	// What the program printed (shares, posts, dialogs) while the commands ran.
-	static string Said(params string[] commands)
-	{
-		TextWriter was = Console.Out;
-		var log = new StringWriter();
-		Console.SetOut(log);
-		try { TestHost.Run(commands); }
-		finally { Console.SetOut(was); }
-		return log.ToString();
-	}
 
-	static void StartMain()
-	{
-		TestHost.Start("game");
-		TestHost.Until(() => Host.CurrentScene == "Main" && MenuManager.IsHome());
-	}
 
 	static void OpenDebug(string button, Action beforeMenu = null)
 	{
@@ -57,15 +42,15 @@ public class SocialTests
 		Color before = Gm.innerRing[0].background.color;
 
 		TestHost.Run("tap Main/Game/Restart", "tap Main/Game/RestartDialog/Yes", "tap Main/Game/GameOver/Menu", "tap Main/Menu/Tabs/Settings");
-		Assert.Equal(new[] { "on", "off", "on" }, new[] { "Sound", "Colorblind", "Gyro" }.Select(t => Text("Main/Menu/Settings/" + t + "/Inner")));
+		Assert.Equal(new[] { "on", "off", "on" }, new[] { "Sound", "Colorblind", "Gyro" }.Select(t => Shown("Main/Menu/Settings/" + t + "/Inner")));
 		TestHost.Run("tap Main/Menu/Settings/Sound", "tap Main/Menu/Settings/Colorblind", "tap Main/Menu/Settings/Gyro");
-		Assert.Equal("off", Text("Main/Menu/Settings/Sound/Inner"));
-		Assert.Equal("off", Text("Music"));
-		Assert.Equal("on", Text("Main/Menu/Settings/Colorblind/Inner"));
+		Assert.Equal("off", Shown("Main/Menu/Settings/Sound/Inner"));
+		Assert.Equal("off", Shown("Music"));
+		Assert.Equal("on", Shown("Main/Menu/Settings/Colorblind/Inner"));
 		Assert.Equal(Gm.marbleColorblind[Array.IndexOf(Gm.marbleColors, before)], Gm.innerRing[0].background.color);
 		Assert.False(GyroRotate.gyroMode || Host.Find("Main/Gyro").activeSelf);
 		TestHost.Run("tap Main/Menu/Settings/Sound");
-		Assert.Equal("menu", Text("Music"));
+		Assert.Equal("menu", Shown("Music"));
 
 		Assert.Contains("LEADERBOARD [Classic leaderboard ID] (AllTime)", Said("tap Main/Menu/Settings/Leaderboard", "wait 1"));
 		TestHost.Run("tap Main/Menu/Home/Play", "wait 1", "tilt 1 0 0");
@@ -109,10 +94,10 @@ public class SocialTests
 	public void C2_InfoShowsTheGameDeviceAndUser()
 	{
 		OpenDebug("Info");
-		TestHost.Until(() => Text("InfoScene/User") != "", 60);
-		Assert.Equal("Id=1, Platform=android", Text("InfoScene/Game"));
-		Assert.StartsWith("DeviceIdentifier=" + SystemInfo.deviceUniqueIdentifier, Text("InfoScene/Device"));
-		Assert.Equal("Id=1", Text("InfoScene/User"));
+		TestHost.Until(() => Shown("InfoScene/User") != "", 60);
+		Assert.Equal("Id=1, Platform=android", Shown("InfoScene/Game"));
+		Assert.StartsWith("DeviceIdentifier=" + SystemInfo.deviceUniqueIdentifier, Shown("InfoScene/Device"));
+		Assert.Equal("Id=1", Shown("InfoScene/User"));
 	}
 
 	[Fact]
@@ -124,18 +109,18 @@ public class SocialTests
 		App.Server.Stop();
 		TestHost.Until(() => Host.CurrentScene == "MainMenuScene", 600);
 		TestHost.Run("tap MainMenuScene/Ads", "tap AdsScene/ShowAd", "wait 1", "tap AdsScene/Back", "tap MainMenuScene/Logs");
-		Assert.StartsWith("---  timestamp=", Text("LogsScene/LoginLogs"));
-		Assert.Contains("pointOfPromotionName=G", Text("LogsScene/PromotionLogs"));
+		Assert.StartsWith("---  timestamp=", Shown("LogsScene/LoginLogs"));
+		Assert.Contains("pointOfPromotionName=G", Shown("LogsScene/PromotionLogs"));
 	}
 
 	[Fact]
 	public void C4_PrefsListsTheStoredPrefsUntilClearDataEmptiesThem()
 	{
 		OpenDebug("Prefs");
-		Assert.Contains("cockpit_user_id = 1", Text("PrefsScene/Prefs"));
+		Assert.Contains("cockpit_user_id = 1", Shown("PrefsScene/Prefs"));
 		Assert.Contains("GameCenter: reset all achievements", Said("tap PrefsScene/ClearData"));
 		TestHost.Run("tap PrefsScene/Back", "tap MainMenuScene/Prefs");
-		Assert.Equal("Empty", Text("PrefsScene/Prefs"));
+		Assert.Equal("Empty", Shown("PrefsScene/Prefs"));
 	}
 
 	[Fact]
@@ -144,8 +129,8 @@ public class SocialTests
 		TestHost.Start("cockpit");
 		TestHost.Until(() => Host.CurrentScene == "MainMenuScene", 600);
 		TestHost.Run("pause", "wait 2", "resume", "tap MainMenuScene/Session");
-		Assert.Equal("1", Text("SessionScene/TotalSessionsPlayed"));
-		Assert.NotEqual("0", Text("SessionScene/LastPauseTime"));
+		Assert.Equal("1", Shown("SessionScene/TotalSessionsPlayed"));
+		Assert.NotEqual("0", Shown("SessionScene/LastPauseTime"));
 	}
 
 	[Fact]
@@ -153,12 +138,12 @@ public class SocialTests
 	{
 		OpenDebug("RateUs");
 		TestHost.Run("tap RateUsScene/Activate", "tap RateUsScene/Activate");
-		Assert.Equal(("2", "False"), (Text("RateUsScene/Counter"), Text("RateUsScene/RatedOrDeclined")));
+		Assert.Equal(("2", "False"), (Shown("RateUsScene/Counter"), Shown("RateUsScene/RatedOrDeclined")));
 		Assert.Contains("ALERT: Rate Enso", Said("tap RateUsScene/Activate"));
 		TestHost.Run("answer 5"); // closed unanswered: asks again after another interval
-		Assert.Equal(("0", "False"), (Text("RateUsScene/Counter"), Text("RateUsScene/RatedOrDeclined")));
+		Assert.Equal(("0", "False"), (Shown("RateUsScene/Counter"), Shown("RateUsScene/RatedOrDeclined")));
 		TestHost.Run("tap RateUsScene/Activate", "tap RateUsScene/Activate", "tap RateUsScene/Activate", "answer 1", "tap RateUsScene/Activate");
-		Assert.Equal(("0", "True"), (Text("RateUsScene/Counter"), Text("RateUsScene/RatedOrDeclined")));
+		Assert.Equal(("0", "True"), (Shown("RateUsScene/Counter"), Shown("RateUsScene/RatedOrDeclined")));
 	}
 
 	[Fact]

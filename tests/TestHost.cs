@@ -23,6 +23,26 @@ public static class TestHost
 		foreach (var c in commands) App.Command(c);
 	}
 
+	/// <summary>Starts the game and waits for the menu.</summary>
+	public static void StartMain(string data = null)
+	{
+		Start("game", data);
+		Until(() => Host.CurrentScene == "Main" && MenuManager.IsHome(), 600);
+	}
+
+	/// <summary>What the program printed (dialogs, shares, notifications) while the commands ran.</summary>
+	public static string Said(params string[] commands)
+	{
+		TextWriter was = Console.Out;
+		var log = new StringWriter();
+		Console.SetOut(TextWriter.Synchronized(log));
+		try { Run(commands); }
+		finally { Console.SetOut(was); }
+		return log.ToString();
+	}
+
+	public static string Shown(string path) => Host.Find(path).GetComponent<UnityEngine.UI.Text>().text;
+
 	public static void Until(Func<bool> condition, int maxFrames = 3000)
 	{
 		Assert.True(Host.RunUntil(condition, maxFrames), "condition not reached in " + maxFrames + " frames");

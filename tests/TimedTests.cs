@@ -4,6 +4,7 @@ using QUADETRA.Lives;
 using UnityEngine.Hosting;
 using UnityEngine.UI;
 using Xunit;
+using static TestHost;
 
 public class TimedTests : IDisposable
 {
@@ -13,11 +14,6 @@ public class TimedTests : IDisposable
 	static int Clock => int.Parse(Gm.timer.GetComponent<Text>().text);
 	static bool Over => Gm.gameOver.gameObject.activeSelf;
 
-	static void StartMain()
-	{
-		TestHost.Start("game");
-		TestHost.Until(() => Host.CurrentScene == "Main" && MenuManager.IsHome(), 600);
-	}
 
 	static void PlayTimed()
 	{
