@@ -8,8 +8,8 @@ using UnityEngine.UI;
 public static partial class Scenes
 {
 	// Six colours (the level rows use up to 6) and their colour-blind counterparts, with the names the screen shows.
-	static readonly (int rgb, string name)[] Normal = { (0xE53935, "red"), (0xFB8C00, "orange"), (0xFDD835, "yellow"), (0x43A047, "green"), (0x1E88E5, "blue"), (0x8E24AA, "purple") };
-	static readonly (int rgb, string name)[] Colorblind = { (0xD55E00, "vermillion"), (0xE69F00, "amber"), (0xF0E442, "lemon"), (0x009E73, "teal"), (0x56B4E9, "sky"), (0xCC79A7, "pink") };
+	static readonly (int rgb, string name)[] Normal = { (0xE53935, "red"), (0xFB8C00, "orange"), (0xFDD835, "yellow"), (0x43A047, "green"), (0x1E88E5, "blue"), (0x8E24AA, "purple"), (0x00ACC1, "cyan") };
+	static readonly (int rgb, string name)[] Colorblind = { (0xD55E00, "vermillion"), (0xE69F00, "amber"), (0xF0E442, "lemon"), (0x009E73, "teal"), (0x56B4E9, "sky"), (0xCC79A7, "pink"), (0x0072B2, "navy") };
 	static readonly (int rgb, string name)[] Plain = { (0, "black"), (0xFFFFFF, "white") };
 
 	static Color Rgb(int v) => new Color((v >> 16 & 255) / 255f, (v >> 8 & 255) / 255f, (v & 255) / 255f);
