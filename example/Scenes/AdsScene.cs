@@ -7,14 +7,12 @@ public static partial class Scenes
 {
 	static void BuildAdsScene()
 	{
-		var canvas = Make("AdsScene");
-		Label("Title", canvas, "Ads");
+		var canvas = DebugScreen("AdsScene", "Ads");
 		var showAd = Button<ShowAdButtonScript>("ShowAd", canvas, 0, 100);
 		showAd.pop = POPs.G;
 		Label("Text", showAd.gameObject, "Interstitial (G)");
 		Label("Text", Button<ShowHideBannerButtonScript>("Banner", canvas, 0, 0).gameObject, "Banner on/off");
 		Label("Text", Button<RewardedVideoButtonScript>("RewardedVideo", canvas, 0, -100).gameObject, "Rewarded video");
-		Label("Text", Button<BackButtonScript>("Back", canvas, 0, -200).gameObject, "Back");
 	}
 
 	// "CP Canvas V" / "CP Canvas H": the creative in "CP Image"; its buttons are CPCanvas's

@@ -5,8 +5,7 @@ public static partial class Scenes
 {
 	static void BuildIAPScene()
 	{
-		var canvas = Make("IAPScene");
-		Label("Title", canvas, "IAP");
+		var canvas = DebugScreen("IAPScene", "IAP");
 		var consumable = Button<PurchaseConsumableItemScript>("BuyConsumable", canvas, 0, 100);
 		consumable.ConsumableItem = IAPProductEnum.RefillPlays;
 		Label("Text", consumable.gameObject, "Buy consumable (refill plays)");
@@ -14,6 +13,5 @@ public static partial class Scenes
 		nonConsumable.NonConsumableItem = IAPProductEnum.RemoveAds;
 		Label("Text", nonConsumable.gameObject, "Buy non-consumable (remove ads)");
 		Label("Text", Button<RestoreIAPButtonScript>("Restore", canvas, 0, -100).gameObject, "Restore purchases");
-		Label("Text", Button<BackButtonScript>("Back", canvas, 0, -200).gameObject, "Back");
 	}
 }
