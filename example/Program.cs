@@ -27,4 +27,5 @@ while ((line = Console.ReadLine()) != null)
 	}
 	if (Host.QuitRequested) break;
 }
+Host.End();
 App.Server?.Stop();

@@ -1,9 +1,6 @@
-using QUADETRA.QUADETRACockpit;
-using QUADETRA.QUADETRAUtils;
 using UnityEngine;
 using UnityEngine.Hosting;
 using UnityEngine.SocialPlatforms;
-using UnityEngine.UI;
 using Xunit;
 using static AchievementManager;
 using static TestHost;
@@ -23,8 +20,13 @@ public class AchievementTests
 	[Fact]
 	public void AComboOfThreeUnlocksWaitsOnTheMenuShowsItsDetailsAndIsCollected()
 	{
-		StartMain();
-		TestHost.Run("tap Main/Menu/Home/Play", "wait 1");
+		TutorialTests.StartFirstLaunch();
+		Get(ProgressEvents.HighestScore1).Update(50); // progress made before the sign-in
+		TutorialTests.PlayToTheWelcome(); // the intro signs in to game services, which get the progress
+		var services = (Local)Social.Active;
+		TestHost.Until(() => services.progress.Count == 1, 30);
+		Assert.Equal(25, services.progress["[HighestScore1 achievement ID]"]);
+		TestHost.Run("tap Main/Game/Welcome", "wait 1");
 		// The green 3 lands on slot 8 beside two greens; closing up joins three blues, then three oranges.
 		int[] colors = { 0, 5, 2, 1, 4, 3, 4, 3, 3, 4, 1, 1 };
 		for (int i = 0; i < 12; i++)
@@ -32,6 +34,7 @@ public class AchievementTests
 		TestHost.Run("drag Main/Game/Ring/Marble5 Main/Game/Ring/Target8");
 		TestHost.Until(() => On("Main/NewAchievement"));
 		Assert.Equal("Combo x3", Shown("Main/NewAchievement/Title"));
+		Assert.Equal(100, services.progress["[Combo3 achievement ID]"]); // signed in: sent at once
 		TestHost.Until(() => !GameManager.animated);
 
 		TestHost.Run("tap Main/Game/Restart", "tap Main/Game/RestartDialog/Yes", "tap Main/Game/GameOver/Menu");
@@ -76,12 +79,6 @@ public class AchievementTests
 		Get(ActionEvents.Combo3).Achieve();
 		Assert.Single(waitingToCollect);
 		Assert.True(Get(ActionEvents.Combo3).Achieved());
-		// After a sign-in the unlocked ones, and the progress of the others, go to game services.
-		Get(ProgressEvents.HighestScore1).Update(50);
-		Singleton<GameServices>.Instance.Authenticate(ok => AchievementStatus());
-		TestHost.Until(() => ((Local)Social.Active).progress.Count == 3, 30);
-		Assert.Equal(100, ((Local)Social.Active).progress["[Combo3 achievement ID]"]);
-		Assert.Equal(25, ((Local)Social.Active).progress["[HighestScore1 achievement ID]"]);
 		Assert.Empty(Host.Exceptions);
 	}
 }

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.IO;
 using System.Text.Json.Nodes;
@@ -103,5 +105,29 @@ public class CockpitTests
 		Assert.Equal(played, Session.Instance.LastSessionTime);
 		Assert.Equal(played, Session.Instance.TotalTimePlayed);
 		Assert.Empty(Host.Exceptions);
+	}
+
+	// The example as a user runs it, on its own port, with typed input; what it printed.
+	static string RunExample(string data, string input)
+	{
+		var start = new ProcessStartInfo("dotnet", new[] { Path.Combine(AppContext.BaseDirectory, "example.dll"), "cockpit", "--data", data })
+			{ RedirectStandardInput = true, RedirectStandardOutput = true };
+		start.Environment["QUADETRA_SERVER_URL"] = "http://127.0.0.1:8766";
+		using Process example = Process.Start(start);
+		example.StandardInput.Write(input);
+		example.StandardInput.Close();
+		string output = example.StandardOutput.ReadToEnd();
+		example.WaitForExit();
+		return output;
+	}
+
+	[Fact]
+	public void C1_TheProgramSavesThePrefsWhenItEndsSoTheNextStartFindsItsUser()
+	{
+		string data = Path.Combine(Path.GetTempPath(), "quadetra-tests", Guid.NewGuid().ToString("N"));
+		RunExample(data, "wait 3\n"); // ends at the end of input
+		string second = RunExample(data, "wait 3\ntap MainMenuScene/Session\nshow\nexit\n");
+		Assert.DoesNotContain("deleted the data", second);
+		Assert.Contains("TotalSessionsPlayed \"2\"", second);
 	}
 }

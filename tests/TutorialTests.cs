@@ -8,12 +8,25 @@ public class TutorialTests
 	static GameManager Gm => GameManager.instance;
 	static string Count => Gm.tutorial.counter.bestScoreText.text;
 
-	static string StartFirstLaunch(string data = null)
+	internal static string StartFirstLaunch(string data = null)
 	{
 		data = TestHost.Start("game", data, firstLaunch: true);
 		TestHost.Until(() => Host.CurrentScene == "Main" && Gm.tutorial.counter.isActiveAndEnabled);
 		Host.Wait(1);
 		return data;
+	}
+
+	// The three scripted moves, each counted, then the welcome's intro until it takes a tap.
+	internal static GameObject PlayToTheWelcome()
+	{
+		TestHost.Run("drag Main/Game/Ring/Marble6 Main/Game/Ring/Target8");
+		TestHost.Until(() => Count == "2/3" && !GameManager.animated);
+		TestHost.Run("drag Main/Game/Ring/Marble4 Main/Game/Ring/Target0");
+		TestHost.Until(() => Count == "3/3" && !GameManager.animated);
+		TestHost.Run("drag Main/Game/Ring/Marble11 Main/Game/Ring/Target9");
+		GameObject welcome = Gm.tutorial.welcome.gameObject;
+		TestHost.Until(() => welcome.activeInHierarchy && welcome.GetComponent<Collider2D>().enabled, 600);
+		return welcome;
 	}
 
 	[Fact]
@@ -22,13 +35,7 @@ public class TutorialTests
 		string data = StartFirstLaunch();
 		Assert.Equal("Title \"TUTORIAL\"", Host.Show(Gm.tutorial.counter.bestScoreTitle.gameObject).Trim());
 		Assert.Equal("1/3", Count);
-		TestHost.Run("drag Main/Game/Ring/Marble6 Main/Game/Ring/Target8");
-		TestHost.Until(() => Count == "2/3" && !GameManager.animated);
-		TestHost.Run("drag Main/Game/Ring/Marble4 Main/Game/Ring/Target0");
-		TestHost.Until(() => Count == "3/3" && !GameManager.animated);
-		TestHost.Run("drag Main/Game/Ring/Marble11 Main/Game/Ring/Target9");
-		GameObject welcome = Gm.tutorial.welcome.gameObject;
-		TestHost.Until(() => welcome.activeInHierarchy && welcome.GetComponent<Collider2D>().enabled, 600);
+		GameObject welcome = PlayToTheWelcome();
 		Assert.Contains("Tap \"TAP TO PLAY\"", Host.Show(welcome));
 		Assert.False(TutorialManager.ActiveTutorial());
 
@@ -38,6 +45,11 @@ public class TutorialTests
 		Assert.True(Host.Find("Main/Game/Restart").activeSelf && Host.Find("Main/Game/Ring").activeSelf);
 		Assert.Equal(lives - 1, LivesFactory.Get(LivesIdentifiers.Main).GetCurrentLives());
 		Assert.All(Gm.innerRing, m => Assert.False(m.disabled || m.gray.enabled));
+		GameObject dialog = Host.Find("Main/Game/RestartDialog");
+		TestHost.Run("key escape"); // the first Back after the tutorial already asks
+		Assert.True(dialog.activeSelf);
+		TestHost.Run("tap Main/Game/RestartDialog/No");
+		Assert.False(dialog.activeSelf);
 		Assert.Empty(Host.Exceptions);
 
 		TestHost.Start("game", data, firstLaunch: true);

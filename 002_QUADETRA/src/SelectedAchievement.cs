@@ -49,7 +49,7 @@ public class SelectedAchievement : MonoBehaviour
 
     public static bool IsActive()
     {
-        return instance.gameObject.activeSelf;
+        return instance.gameObject.activeInHierarchy;
     }
 
     private void OnMouseDown()

@@ -1,5 +1,6 @@
 // Stand-in for the Google Play Games plugin: a social platform with a local player that keeps the reported scores
-// and progress (the engine stand-in's local platform) and prints a leaderboard when asked to show it.
+// and progress (the engine stand-in's local platform, which prints each achievement report) and prints a leaderboard
+// when asked to show it.
 using System;
 using StandIns;
 using UnityEngine;

@@ -43,6 +43,13 @@ namespace UnityEngine.Hosting
 			Exceptions.Clear();
 		}
 
+		// What Unity's player does when an application ends: OnApplicationQuit to every script, then the prefs saved.
+		public static void End()
+		{
+			SendToAll("OnApplicationQuit");
+			PlayerPrefs.Save();
+		}
+
 		public static void RegisterScene(string name, Action build) { Engine.scenes[name] = build; }
 		public static void RegisterPrefab(string path, Func<Object> make) { Engine.prefabs[path] = make; Engine.prefabCache.Remove(path); }
 

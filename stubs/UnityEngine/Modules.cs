@@ -66,7 +66,8 @@ namespace UnityEngine.SocialPlatforms
 		void ReportScore(long score, string board, Action<bool> callback);
 	}
 
-	// Unity's default platform: a local player who signs in on the next frame; scores and progress are kept.
+	// Unity's default platform: a local player who signs in on the next frame; scores and progress are kept, and each
+	// achievement report is printed.
 	public class Local : ISocialPlatform
 	{
 		readonly Impl.LocalUser user = new Impl.LocalUser();
@@ -82,6 +83,7 @@ namespace UnityEngine.SocialPlatforms
 		public virtual void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
 			this.progress[achievementID] = progress;
+			Console.WriteLine("ACHIEVEMENT " + achievementID + ": " + progress.ToString(System.Globalization.CultureInfo.InvariantCulture) + "%");
 			callback?.Invoke(true);
 		}
 	}
