@@ -62,7 +62,9 @@ public class AdsTests
 			TestHost.Run("tap AdsScene/ShowAd");
 			var image = Host.Find("CPCanvas(Clone)/CP Image");
 			shown += image != null && image.GetComponent<Image>().sprite != null ? "C" : "-";
+			var texture = image?.GetComponent<Image>().sprite?.texture;
 			if (image != null) TestHost.Run("tap CPCanvas(Clone) CPCancelClicked");
+			Assert.True(texture == null); // released with the canvas
 		}
 		Assert.Equal("-C-C", shown);
 		Assert.Null(Host.Find("CPCanvas(Clone)"));

@@ -77,6 +77,18 @@ public class CockpitTests
 	}
 
 	[Fact]
+	public void APromotionLogSavedWhileTheLogsAreSentStaysForTheNextSend()
+	{
+		TestHost.Start("cockpit");
+		TestHost.Until(() => Host.CurrentScene == "MainMenuScene", 300);
+		Yosh.Instance.InsertSync(new PromotionLog { timestamp = 1, clientUnique = "sent" }, null);
+		PromotionLogger.Instance.PublishLogs();
+		Yosh.Instance.InsertSync(new PromotionLog { timestamp = 2, clientUnique = "saved meanwhile" }, null);
+		TestHost.Until(() => !Rows<PromotionLog>().Exists(r => r.clientUnique == "sent"), 60);
+		Assert.Equal("saved meanwhile", Assert.Single(Rows<PromotionLog>()).clientUnique);
+	}
+
+	[Fact]
 	public void G1_LoadingLoadsTheLevelsAndTheCockpitThenOpensMain()
 	{
 		TestHost.Start("game");

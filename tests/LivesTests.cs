@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using QUADETRA.Lives;
 using UnityEngine.Hosting;
@@ -41,6 +42,16 @@ public class LivesTests
 	}
 
 	[Fact]
+	public void LivesKeepTheirSizeOnAScaledCanvas()
+	{
+		StartMain();
+		Host.Find("Main").transform.localScale = new UnityEngine.Vector3(0.5f, 0.5f, 1); // a canvas scaled to the screen
+		TestHost.Run("tap Main/Menu/Home/Play", "tap Main/Game/Restart", "tap Main/Game/RestartDialog/Yes");
+		Assert.All(Host.Find("Main/Game/GameOver/Lives/LivesContainer").GetComponentsInChildren<LivesLife>(true),
+			life => Assert.Equal(UnityEngine.Vector3.one, life.transform.localScale));
+	}
+
+	[Fact]
 	public void EndlessPlaysUseNoLife()
 	{
 		TestHost.Start("game");
@@ -66,11 +77,19 @@ public class LivesTests
 		Assert.Equal("Next life in 19:59", lives.MessageToDisplay());
 		Assert.InRange(lives.GetPercentageToNextLife().fillLifePercentage, 0.001f, 0.002f);
 
+		// The device's language changes between the exit and the next start.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("en-US");
 		new LivesPrefs("Main").ExitTime = DateTime.Now.AddSeconds(-2500);
-		TestHost.Start("game", data);
-		lives = LivesFactory.Get(LivesIdentifiers.Main);
-		Assert.Equal(2, lives.GetCurrentLives());
-		Assert.StartsWith("Next life in 18:", lives.MessageToDisplay());
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			TestHost.Start("game", data);
+			lives = LivesFactory.Get(LivesIdentifiers.Main);
+			Assert.Equal(2, lives.GetCurrentLives());
+			Assert.StartsWith("Next life in 18:", lives.MessageToDisplay());
+		}
+		finally { CultureInfo.CurrentCulture = culture; }
 
 		new LivesPrefs("Main").ExitTime = DateTime.Now.AddDays(-1);
 		TestHost.Start("game", data);

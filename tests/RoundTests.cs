@@ -136,6 +136,11 @@ public class RoundTests
 		Assert.True(Gm.gameOver.gameObject.activeSelf);
 		TestHost.Run("tap Main/Game/GameOver/Menu");
 		Assert.True(MenuManager.IsHome() && Host.Find("Main/Menu").activeSelf && !Host.Find("Main/Game").activeSelf);
+
+		// The menu's music, then the game's again within a second: the game's plays on.
+		TestHost.Run("tap Main/Menu/Home/Play", "wait 2");
+		MusicManager music = MusicManager.instance;
+		Assert.Equal(new[] { music.classicMusic }, new[] { music.backgroundMusic, music.backgroundMusic2 }.Where(s => s.isPlaying).Select(s => s.clip));
 		Assert.Empty(Host.Exceptions);
 	}
 }

@@ -35,7 +35,7 @@ public class SocialTests
 		Assert.Equal("90 degrees", Ring);
 		Swing();
 		Swing();
-		Assert.Equal("1 degrees", Ring);
+		Assert.Equal("0 degrees", Ring);
 		Assert.False(AchievementManager.Get(AchievementManager.ActionEvents.Rotate720).Achieved());
 		Swing();
 		Assert.True(AchievementManager.Get(AchievementManager.ActionEvents.Rotate720).Achieved());
@@ -63,6 +63,9 @@ public class SocialTests
 	{
 		StartMain();
 		ExtendedPlayerPrefs.SetInt("bestscore", 10);
+		// A game over with the video for a life, then one with the lower share button in its place.
+		TestHost.Run("tap Main/Menu/Home/Play", "tap Main/Game/Restart", "tap Main/Game/RestartDialog/Yes", "tap Main/Game/GameOver/Video",
+			"tap Main/Game/GameOver/Replay", "tap Main/Game/Restart", "tap Main/Game/RestartDialog/Yes", "tap Main/Game/GameOver/Menu");
 		CockpitPrefs.RateUsCounter = RateUs.Properties.Interval - 1;
 		TestHost.Run("tap Main/Menu/Home/Play", "wait 1");
 		int[] colors = { 3, 3, 0, 1, 2, 4, 5, 0, 1, 3, 2, 4 };
@@ -77,6 +80,7 @@ public class SocialTests
 		Assert.Contains("OpenURL: market://details?id=com.example.enso", Said("answer 0"));
 		Assert.True(CockpitPrefs.RateUsAlreadyRatedOrDeclined);
 
+		Assert.False(Host.Find("Main/Game/GameOver/Share").activeSelf); // the earlier game's lower share button
 		string share = Said("tap Main/Game/GameOver/ShareBest");
 		Assert.Contains("EXTRA_TEXT, My score in Classic Mode is 30!", share);
 		Assert.Contains("EXTRA_STREAM", share); // the image saved on the disk is attached

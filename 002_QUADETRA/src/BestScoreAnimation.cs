@@ -31,7 +31,7 @@ public class BestScoreAnimation : MonoBehaviour
 		score.DOFade(0f, 0.6f);
 		bestScoreAnimation.transform.localScale = Vector3.zero;
 		bestScoreAnimation.transform.DOScale(1f, 0.6f).SetEase(Ease.OutBack);
-		sequence.Append(image.DOColor(Color.black, 0.6f));
+		sequence.Append(image.DOColor(bestColor, 0.6f));
 		sequence.AppendCallback(delegate
 		{
 			MusicManagerHelper.PlaySound(MusicManager.instance.newBestScore);
@@ -46,8 +46,8 @@ public class BestScoreAnimation : MonoBehaviour
 			score.DOFade(1f, 0.6f);
 			bestScoreAnimation.transform.DOScale(Vector2.zero, 0.6f).SetEase(Ease.OutBack);
 		});
-		sequence.Append(image.DOColor(Color.white, 0.6f));
-		// The object is hidden only after the colour has returned to white.
+		sequence.Append(image.DOColor(defaultColor, 0.6f));
+		// The object is hidden only after the colour has returned to the default.
 		sequence.OnComplete(delegate
 		{
 			bestScoreAnimation.gameObject.SetActive(false);

@@ -6,9 +6,7 @@ public class FacebookButtonScript : BaseInternetButtonScript
 
     protected override void ButtonClickAction()
     {
-        // Overwrites the field, so variables are substituted only on the first post.
-        message = CockpitPrefs.ReplaceMessageVars(message);
-        FacebookManager.Post(message);
+        FacebookManager.Post(CockpitPrefs.ReplaceMessageVars(message));
         
     }
 }

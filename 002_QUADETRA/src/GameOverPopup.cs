@@ -97,6 +97,7 @@ public class GameOverPopup : MonoBehaviour {
 		// Both share buttons post bestScore, not score, so a run that is not a new best still
 		// shares the stored high score.
 		if (best) {
+			shareButton.gameObject.SetActive(false);
 			if (GameSceneManager.IsClassicMode()) {
 				shareBestButton.shareText = "My score in Classic Mode is " + bestScore + "!\n#Enso by Brightleaf Studio";
 				shareBestButton.shareImage = bestClassic;

@@ -131,7 +131,7 @@ public class GyroRotate : MonoBehaviour
 					{
 						punch = power * Vector3.back;
 					}
-					rotate.DOLocalRotate(Vector3.forward, 0.1f).OnComplete(delegate
+					rotate.DOLocalRotate(Vector3.zero, 0.1f).OnComplete(delegate
 					{
 						rotate.DOPunchRotation(punch, 0.5f, 10, 1f).OnComplete(delegate
 						{

@@ -9,10 +9,6 @@ public class InviteButtonScript : BaseInternetButtonScript
     protected override void ButtonClickAction()
     {
         Cockpit.WillLeaveForActions();
-        // The field itself is overwritten, so variables are substituted on the first click only
-        // and later clicks reuse the result.
-        InviteText = CockpitPrefs.ReplaceMessageVars(InviteText);
-
-        ProductUtils.ShowInviteView(InviteText, CockpitSettings.Instance.ShareSRDGameID);
+        ProductUtils.ShowInviteView(CockpitPrefs.ReplaceMessageVars(InviteText), CockpitSettings.Instance.ShareSRDGameID);
     }
 }

@@ -51,8 +51,9 @@ public class LoadingManagerScript : MonoBehaviour
 
     void LoadingFinished()
     {
-        // The loading screen is not unsubscribed from Cockpit events, so handlers keep pointing at
-        // destroyed objects after this load.
+        // The loading screen leaves the Cockpit events before it is destroyed with this load.
+        Cockpit.OnInitialized -= CockpitOnInitialized;
+        Cockpit.OnProgress -= CockpitOnProgress;
         SceneManager.LoadScene("MainMenuScene");
     }
 }

@@ -412,7 +412,10 @@ public class Marble : MonoBehaviour
 			if (blink != null)
 			{
 				blink.Kill ();
+				// As in Update: killing the yoyo tween leaves the target partly white.
+				GameManager.instance.outerRing [lastLocation].background.color = background.color;
 				blink = null;
+				lastLocation = -1;
 			}
 			dragging = false;
 			Vector2 home = Animations.GetCirclePosition(logic.place, GameManager.instance.outerRing.Length).normalized;

@@ -72,21 +72,25 @@ public class MusicManager : MonoBehaviour
 
 	public void PlayMusic(AudioClip clip) 
 	{
-        // Crossfades into the idle source and swaps the roles once the old track has faded out.
-        // With sound off it only stores the clip, so ToggleSound can play it later.
+        // Crossfades into the idle source and swaps the roles at once; the old track stops once it
+        // has faded out. With sound off it only stores the clip, so ToggleSound can play it later.
         if (currentSource.clip != clip)
         {
             if (soundOn)
             {
+                // The idle source may still be fading out from an earlier call, whose end would stop
+                // the new track.
+                otherSource.DOKill();
                 otherSource.clip = clip;
                 otherSource.Play();
                 otherSource.volume = 0;
                 // SetUpdate(true) keeps the fade running while PauseGame holds timeScale at 0.
                 otherSource.DOFade(1f, .8f).SetUpdate(true);
+                AudioSource fadingSource = currentSource;
                 currentSource.DOFade(0f, 1f).SetUpdate(true).OnComplete(() => {
-                    currentSource.Stop();
-                    SwitchSoruce();
+                    fadingSource.Stop();
                 });
+                SwitchSoruce();
             }
             else
             {

@@ -15,6 +15,8 @@ public class ReadyAnimation : MonoBehaviour
         sprite.transform.localScale = Vector3.zero;
         sprite.transform.DOScale(1, 0.6f).SetEase(Ease.OutBack);
 
+        // Kills the rotation of an earlier OnEnable, so the loops do not stack.
+        shine.transform.DOKill();
         shine.transform.localScale = Vector3.zero;
         shine.transform.DOScale(1, 0.6f).SetEase(Ease.OutBack);
         // Incremental loops add 180 degrees each 6 second cycle, so the shine never snaps back to

@@ -21,9 +21,7 @@ public class ShareImageButtonScript : BaseInternetButtonScript
         Cockpit.WillLeaveForActions();
 
         // replace global var with cockpit values
-        this.shareText = CockpitPrefs.ReplaceMessageVars(shareText);
-
-        GetComponent<ImageSharing>().OnShareTextWithImage(shareImage, shareText, url);
+        GetComponent<ImageSharing>().OnShareTextWithImage(shareImage, CockpitPrefs.ReplaceMessageVars(shareText), url);
     }
 
 }

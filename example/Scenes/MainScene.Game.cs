@@ -33,6 +33,8 @@ public static partial class Scenes
 		var best = gm.bestScoreAnimation = Make("NewBest", game).AddComponent<BestScoreAnimation>();
 		best.score = gm.scoreText;
 		best.backColor = best.GetComponent<Image>();
+		best.defaultColor = Color.white;
+		best.bestColor = new Color(1f, 0.8f, 0.2f);
 		best.confetti = confetti;
 		best.bestScoreAnimation = Off(Label("Celebration", best.gameObject, "NEW BEST!").gameObject).AddComponent<Animator>();
 		best.bestScoreAnimation.AddState("BestScore", 1.8f);

@@ -41,6 +41,18 @@ namespace DG.Tweening
 			tweens.Add(t);
 		}
 
+		internal static int Kill(UnityEngine.Object target, bool complete)
+		{
+			int killed = 0;
+			foreach (Tween t in tweens.ToArray())
+				if (!t.killed && !t.inSequence && (object)t.target == target)
+				{
+					t.Kill(complete);
+					killed++;
+				}
+			return killed;
+		}
+
 		internal static void Update()
 		{
 			foreach (Tween t in tweens.ToArray())

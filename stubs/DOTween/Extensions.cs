@@ -7,6 +7,12 @@ namespace DG.Tweening
 {
 	public static class ShortcutExtensions
 	{
+		// Kills every tween of the target (complete: jumps each to its end first); returns how many.
+		public static int DOKill(this Component target, bool complete = false)
+		{
+			return DOTween.Kill(target, complete);
+		}
+
 		public static Tweener DOScale(this Transform t, float endValue, float duration)
 		{
 			return DOScale(t, new Vector3(endValue, endValue, endValue), duration);

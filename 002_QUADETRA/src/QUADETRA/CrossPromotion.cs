@@ -122,7 +122,8 @@ namespace QUADETRA {
 					properties.AdVerticalName :
 					properties.AdHorizontalName;
 
-				CrossPromotionCached cpCached = cpCachedList.FindByDisplayName(dislayName);
+				// A miss rebuilds the list from disk once, so an image downloaded again is found.
+				CrossPromotionCached cpCached = cpCachedList.FindByDisplayName(dislayName) ?? cpCachedList.InitFromCache().FindByDisplayName(dislayName);
 
 				if(cpCached == null)
 				{
@@ -305,6 +306,13 @@ namespace QUADETRA {
 		{
 			CPCanvas.OnClicked -= OnClicked;
 
+			// The texture was decoded for this show alone and is kept from unloading, so it goes
+			// with the canvas.
+			Sprite cpSprite = cpCanvasImage.GetComponent<UnityEngine.UI.Image>().sprite;
+			if(cpSprite != null)
+			{
+				UnityEngine.Object.Destroy(cpSprite.texture);
+			}
 			GameObject.Destroy(cpCanvas);
 		}
 	}

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using QUADETRA.QUADETRAExtendedPlayerPrefs;
 
 namespace QUADETRA.Lives
@@ -55,15 +56,14 @@ namespace QUADETRA.Lives
 		{
 			get
 			{
-				// The date is kept as text in the current culture's format. With no saved value,
-				// the default is DateTime.MinValue turned to text and parsed back. A value saved
-				// under one culture and read under another may fail to parse.
-				return DateTime.Parse(ExtendedPlayerPrefs.GetString(GetIdentifier() + EXIT_DATE_TIME, new System.DateTime().ToString()));
+				// The date is kept as round-trip text, the same in every culture. With no saved
+				// value, the default is DateTime.MinValue turned to text and parsed back.
+				return DateTime.Parse(ExtendedPlayerPrefs.GetString(GetIdentifier() + EXIT_DATE_TIME, new System.DateTime().ToString("o")), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
 			}
 
 			set
 			{
-				ExtendedPlayerPrefs.SetString(GetIdentifier() + EXIT_DATE_TIME, value.ToString());
+				ExtendedPlayerPrefs.SetString(GetIdentifier() + EXIT_DATE_TIME, value.ToString("o"));
 				ExtendedPlayerPrefs.Flush();
 			}
 		}
@@ -86,15 +86,14 @@ namespace QUADETRA.Lives
 		{
 			get
 			{
-				// Doubles are stored as strings rather than floats to keep full double precision.
-				// Parsing uses the current culture, so a decimal separator saved under one culture
-				// may not parse under another.
-				return double.Parse(ExtendedPlayerPrefs.GetString(GetIdentifier() + EXIT_REMAINING_TIME, 0d.ToString()));
+				// Doubles are stored as strings rather than floats to keep full double precision,
+				// written and read in the invariant culture.
+				return double.Parse(ExtendedPlayerPrefs.GetString(GetIdentifier() + EXIT_REMAINING_TIME, 0d.ToString()), CultureInfo.InvariantCulture);
 			}
 
 			set
 			{
-				ExtendedPlayerPrefs.SetString(GetIdentifier() + EXIT_REMAINING_TIME, value.ToString());
+				ExtendedPlayerPrefs.SetString(GetIdentifier() + EXIT_REMAINING_TIME, value.ToString(CultureInfo.InvariantCulture));
 				ExtendedPlayerPrefs.Flush();
 			}
 		}
@@ -143,14 +142,13 @@ namespace QUADETRA.Lives
 		{
 			get
 			{
-				// Same string round trip as RemainingSeconds, with the same culture dependence.
-				// With no saved value it reads as zero.
-				return double.Parse(ExtendedPlayerPrefs.GetString(GetIdentifier() + EXIT_EXTRA_LIFE_REMAINING_SECONDS, 0d.ToString()));
+				// Same string round trip as RemainingSeconds. With no saved value it reads as zero.
+				return double.Parse(ExtendedPlayerPrefs.GetString(GetIdentifier() + EXIT_EXTRA_LIFE_REMAINING_SECONDS, 0d.ToString()), CultureInfo.InvariantCulture);
 			}
 
 			set
 			{
-				ExtendedPlayerPrefs.SetString(GetIdentifier() + EXIT_EXTRA_LIFE_REMAINING_SECONDS, value.ToString());
+				ExtendedPlayerPrefs.SetString(GetIdentifier() + EXIT_EXTRA_LIFE_REMAINING_SECONDS, value.ToString(CultureInfo.InvariantCulture));
 				ExtendedPlayerPrefs.Flush();
 			}
 		}

@@ -119,7 +119,7 @@ namespace QUADETRA.Lives
 				life.AddComponent<RectTransform>();
 				life.AddComponent<LivesLife>();
 				life.layer = layerIndex;
-				life.transform.SetParent(livesContainerObj.transform);
+				life.transform.SetParent(livesContainerObj.transform, false);
 				life.transform.localPosition = new Vector3(start, 0, 0);
 				life.name = "Life_" + (i+1);
 				// The extra life must be the last item so it sits at the right-hand edge when

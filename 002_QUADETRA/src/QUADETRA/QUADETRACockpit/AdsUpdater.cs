@@ -87,12 +87,12 @@ namespace QUADETRA.QUADETRACockpit
                 {
                     if (response.StatusCode == 200)
                     {
-                        JObject result = JObject.Parse(response.DataAsText);
+                        // A reply that is not JSON, or has no "status" key, carries no data, so the
+                        // callback gets null.
+                        JObject result = CockpitHttp.ParseJson(response.DataAsText) ?? new JObject();
                         Logger.d(Logger.Type.Cockpit, result.ToString());
 
-                        // Throws if the reply has no "status" key, since the indexer then returns
-                        // null.
-                        if (result["status"].ToString() == "fail")
+                        if ((string)result["status"] == "fail")
                         {
                             Logger.e(Logger.Type.Cockpit, "Get user promotions request failed - " + result["message"]);
                             // A server "fail" also resets the stored user before reporting null.
@@ -114,9 +114,10 @@ namespace QUADETRA.QUADETRACockpit
                     else
                     {
                         Logger.e(Logger.Type.Cockpit, "Get user promotions response error - " + response.Message);
-                        // This branch invokes the callback on the worker thread, unlike the other
-                        // two paths.
-                        callback(null);
+                        Loom.DispatchToMainThread(delegate
+                        {
+                            callback(null);
+                        });
                     }
                 });
             }, delegate(HTTPRequest request) { request.Send(); });

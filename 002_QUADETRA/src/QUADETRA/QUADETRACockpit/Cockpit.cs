@@ -169,12 +169,13 @@ namespace QUADETRA.QUADETRACockpit
 			// If we came from external ads
 			bool outFromActions = WentOutForActions ();
 			// The flag is cleared only on this path. Otherwise a normal resume re-syncs game
-			// parameters with the server.
+			// parameters with the server, once the user is known (a load that timed out may end
+			// before it).
 			if (outFromActions) 
 			{
 				ResumedFromActions ();
 			}
-			else 
+			else if (user != null)
 			{
 				// Sync parameters with the server on resume
 				GameParameters.Instance (user.Id, game.Id).ReInit ();
@@ -525,6 +526,10 @@ namespace QUADETRA.QUADETRACockpit
 
 		private void SendLogs()
 		{
+			// A score posted after a load that timed out may come before InitLoggers; the logs stay
+			// stored until then.
+			if (userLoginLogger == null || promotionLogger == null)
+				return;
 			userLoginLogger.PublishLogs();
 			promotionLogger.PublishLogs();
 		}

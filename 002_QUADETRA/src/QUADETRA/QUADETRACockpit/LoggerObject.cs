@@ -64,9 +64,7 @@ namespace QUADETRA.QUADETRACockpit
         {
             if (callback == null) return;
 
-            // The table name comes from the type's full name, so a namespaced log type produces a
-            // dotted, invalid name.
-            yosh.Select<LogObject>("SELECT * FROM " + typeof (LogObject) + " ORDER BY timestamp DESC LIMIT 1;",
+            yosh.Select<LogObject>("SELECT * FROM " + typeof (LogObject).Name + " ORDER BY timestamp DESC LIMIT 1;",
                 delegate(List<LogObject> rows)
                 {
                     if (rows.Count > 0)

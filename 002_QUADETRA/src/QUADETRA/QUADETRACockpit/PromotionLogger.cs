@@ -14,7 +14,7 @@ namespace QUADETRA.QUADETRACockpit
     public class PromotionLogger : LoggerObject<PromotionLogger>
     {
         private delegate void OnPopIdRetrieved(int popId);
-        private delegate void PromotionLogsRetrieved(string promotionLogs);
+        private delegate void PromotionLogsRetrieved(string promotionLogs, List<PromotionLog> rows);
 
         private string clientUnique = string.Empty;
 
@@ -92,7 +92,7 @@ namespace QUADETRA.QUADETRACockpit
         {
             Register(() => 
                 {
-                    GetPromotionLogs((string promotionLogs) => 
+                    GetPromotionLogs((string promotionLogs, List<PromotionLog> rows) => 
                         {
                             Logger.d(Logger.Type.Cockpit, "Sending promotion logs.\n" + promotionLogs);
                             
@@ -101,7 +101,7 @@ namespace QUADETRA.QUADETRACockpit
                                 {
                                     if (response != null && response.StatusCode == 200)
                                     {
-                                        DeletePromotionLogs();
+                                        DeletePromotionLogs(rows);
                                     }
                                     else
                                     {
@@ -150,16 +150,19 @@ namespace QUADETRA.QUADETRACockpit
                     returnObject.Add("promotionsLogs", promotionLogsJArray);
                     returnObject.Add("currentTimestamp", JToken.Parse("\"" + Utils.CurrentTimestamp + "\""));
 
-                    callback(returnObject.ToString(Newtonsoft.Json.Formatting.None));
+                    callback(returnObject.ToString(Newtonsoft.Json.Formatting.None), rows);
                 });
         }
 
         /// <summary>
-        /// Deletes every PromotionLog row, not only those that were sent.
+        /// Deletes the PromotionLog rows that were sent; rows saved meanwhile stay for the next send.
         /// </summary>
-        private void DeletePromotionLogs()
+        private void DeletePromotionLogs(List<PromotionLog> rows)
         {
-            yosh.DeleteAll<PromotionLog>(null);
+            foreach (PromotionLog row in rows)
+            {
+                yosh.Delete(row, null);
+            }
         }
 
         /// <summary>

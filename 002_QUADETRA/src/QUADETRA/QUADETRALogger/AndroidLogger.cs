@@ -15,9 +15,7 @@ namespace QUADETRA.QUADETRALogger
 		{
 			using (AndroidJavaClass jc = new AndroidJavaClass("android.util.Log"))
 			{
-				// The message is cast to string, not converted. Passing an object that is not a
-				// string throws InvalidCastException.
-				jc.CallStatic<int>("v", new object[] { UnityAndroidTag, (string)msg });
+				jc.CallStatic<int>("v", new object[] { UnityAndroidTag, System.Convert.ToString(msg) });
 			}
 		}
 
@@ -25,7 +23,7 @@ namespace QUADETRA.QUADETRALogger
 		{
 			using (AndroidJavaClass jc = new AndroidJavaClass("android.util.Log"))
 			{
-				jc.CallStatic<int>("d", new object[] { UnityAndroidTag, (string)msg });
+				jc.CallStatic<int>("d", new object[] { UnityAndroidTag, System.Convert.ToString(msg) });
 			}
 		}
 
@@ -33,7 +31,7 @@ namespace QUADETRA.QUADETRALogger
 		{
 			using (AndroidJavaClass jc = new AndroidJavaClass("android.util.Log"))
 			{
-				jc.CallStatic<int>("i", new object[] { UnityAndroidTag, (string)msg });
+				jc.CallStatic<int>("i", new object[] { UnityAndroidTag, System.Convert.ToString(msg) });
 			}
 		}
 
@@ -41,7 +39,7 @@ namespace QUADETRA.QUADETRALogger
 		{
 			using (AndroidJavaClass jc = new AndroidJavaClass("android.util.Log"))
 			{
-				jc.CallStatic<int>("w", new object[] { UnityAndroidTag, (string)msg });
+				jc.CallStatic<int>("w", new object[] { UnityAndroidTag, System.Convert.ToString(msg) });
 			}
 		}
 
@@ -49,7 +47,7 @@ namespace QUADETRA.QUADETRALogger
 		{
 			using (AndroidJavaClass jc = new AndroidJavaClass("android.util.Log"))
 			{
-				jc.CallStatic<int>("e", new object[] { UnityAndroidTag, (string)msg });
+				jc.CallStatic<int>("e", new object[] { UnityAndroidTag, System.Convert.ToString(msg) });
 			}
 		}
 	}
