@@ -23,15 +23,15 @@ public static class Animations
 	public static bool wiggle = true;
 
 	/// <summary>
-	/// Overshoots e slightly before settling; t=1 gives num=0, so num3=1 and the result is exactly
-	/// e.
+	/// Overshoots e slightly before settling; t=1 gives shifted=0, so eased=1 and the result is
+	/// exactly e.
 	/// </summary>
 	static float EaseOutBack(float s, float e, float t)
 	{
-		float num = t - 1f;
-		float num2 = 1.70158f;
-		float num3 = Mathf.Pow(num, 2f) * ((num2 + 1f) * num + num2) + 1f;
-		return s * (1f - num3) + e * num3;
+		float shifted = t - 1f;
+		float overshoot = 1.70158f;
+		float eased = Mathf.Pow(shifted, 2f) * ((overshoot + 1f) * shifted + overshoot) + 1f;
+		return s * (1f - eased) + e * eased;
 	}
 
 	/// <summary>
@@ -39,9 +39,9 @@ public static class Animations
 	/// </summary>
 	static Vector2 EaseInBack(Vector2 s, Vector2 e, float t)
 	{
-		float num = 1.70158f;
-		float num2 = Mathf.Pow(t, 2f) * ((num + 1f) * t - num);
-		return s * (1f - num2) + e * num2;
+		float overshoot = 1.70158f;
+		float eased = Mathf.Pow(t, 2f) * ((overshoot + 1f) * t - overshoot);
+		return s * (1f - eased) + e * eased;
 	}
 
 	/// <summary>
@@ -58,10 +58,10 @@ public static class Animations
 		{
 			return e;
 		}
-		float num = 0.3f;
-		float num2 = num / 4f;
-		float num3 = Mathf.Pow(2f, -10f * t) * Mathf.Sin((t - num2) * ((float)Math.PI * 2f) / num) + 1f;
-		return s * (1f - num3) + e * num3;
+		float period = 0.3f;
+		float phase = period / 4f;
+		float eased = Mathf.Pow(2f, -10f * t) * Mathf.Sin((t - phase) * (Mathf.PI * 2f) / period) + 1f;
+		return s * (1f - eased) + e * eased;
 	}
 
 	/// <summary>
@@ -78,36 +78,36 @@ public static class Animations
 		{
 			return e;
 		}
-		float num = 7.5625f;
-		float num2;
+		float steepness = 7.5625f;
+		float eased;
 		if (t < FirstBounce)
 		{
-			num2 = num * Mathf.Pow(t, 2f);
+			eased = steepness * Mathf.Pow(t, 2f);
 		}
 		else if (t < 8f / 11f)
 		{
 			t -= 0.54545456f;
-			num2 = num * Mathf.Pow(t, 2f) + 0.75f;
+			eased = steepness * Mathf.Pow(t, 2f) + 0.75f;
 		}
 		else if (t < 0.90909094f)
 		{
 			t -= 0.8181819f;
-			num2 = num * Mathf.Pow(t, 2f) + 0.9375f;
+			eased = steepness * Mathf.Pow(t, 2f) + 0.9375f;
 		}
 		else
 		{
 			t -= 0.9545455f;
-			num2 = num * Mathf.Pow(t, 2f) + 0.984375f;
+			eased = steepness * Mathf.Pow(t, 2f) + 0.984375f;
 		}
-		return s * (1f - num2) + e * num2;
+		return s * (1f - eased) + e * eased;
 	}
 
 	/// <summary>
 	/// Angle 0 is straight up and the angle grows clockwise: place 1 of 4 gives (rad, 0).
 	/// </summary>
-	public static Vector3 GetCirclePosition(float place, int length, float rad = 540f)
+	public static Vector3 GetCirclePosition(float place, int length, float rad = RADIUS)
 	{
-		return new Vector3(rad * Mathf.Sin((float)Math.PI * 2f * place / (float)length), rad * Mathf.Cos((float)Math.PI * 2f * place / (float)length), 0f);
+		return new Vector3(rad * Mathf.Sin(Mathf.PI * 2f * place / (float)length), rad * Mathf.Cos(Mathf.PI * 2f * place / (float)length), 0f);
 	}
 
 	public static Quaternion GetCircleRotation(float place, int length)
@@ -155,30 +155,30 @@ public static class Animations
 		}
 		// Vector2.Angle is unsigned (0..180); points left of the axis take negative angles, giving
 		// a signed -180..180 range.
-		float num = Vector2.Angle(Vector2.up, startPos);
+		float startAngle = Vector2.Angle(Vector2.up, startPos);
 		if (startPos.x < 0f)
 		{
-			num *= -1f;
+			startAngle *= -1f;
 		}
-		float num2 = Vector2.Angle(Vector2.up, endPos);
+		float endAngle = Vector2.Angle(Vector2.up, endPos);
 		if (endPos.x < 0f)
 		{
-			num2 *= -1f;
+			endAngle *= -1f;
 		}
 		// Takes the short way round: for -170 to 170 the start becomes 190, a 20 degree move
 		// instead of 340.
-		if (Mathf.Abs(num - num2) > 180f)
+		if (Mathf.Abs(startAngle - endAngle) > 180f)
 		{
-			if (num < 0f)
+			if (startAngle < 0f)
 			{
-				num += 360f;
+				startAngle += 360f;
 			}
 			else
 			{
-				num2 += 360f;
+				endAngle += 360f;
 			}
 		}
-		return new Vector2(540f * Mathf.Sin(Transition(num, num2, time) * ((float)Math.PI / 180f)), 540f * Mathf.Cos(Transition(num, num2, time) * ((float)Math.PI / 180f)));
+		return new Vector2(RADIUS * Mathf.Sin(Transition(startAngle, endAngle, time) * Mathf.Deg2Rad), RADIUS * Mathf.Cos(Transition(startAngle, endAngle, time) * Mathf.Deg2Rad));
 	}
 
 	static Vector2 RotateLerp(Vector2 startPos, Vector2 endPos, float time)
@@ -324,11 +324,11 @@ public static class Animations
 	/// </summary>
 	public static Coroutine MoveInOut(this MonoBehaviour target, Vector2 endPos, float time, Action callback = null)
 	{
-		Action callback2 = delegate
+		Action springOut = delegate
 		{
 			target.StartCoroutine(MoveObject(target.transform, Vector2.zero, endPos, time, EaseOutElastic, callback));
 		};
-		return target.StartCoroutine(MoveObject(target.transform, target.transform.localPosition, Vector2.zero, time / 4f, LinearLerp, callback2));
+		return target.StartCoroutine(MoveObject(target.transform, target.transform.localPosition, Vector2.zero, time / 4f, LinearLerp, springOut));
 	}
 
 	public static Coroutine MoveLinear(this MonoBehaviour target, Vector2 endPos, float time, Action callback = null)

@@ -79,7 +79,7 @@ public class GameManager : MonoBehaviour
 		{
 			score = new ScoreCalculator(scoreText, bestScoreText, bestScoreAnimation, specialCombo, scoreMultiplyer);
 			release = new ReleaseManager(maxJump);
-			animationTime = 0.6f;
+			animationTime = Animations.animationTime;
 	
 			marbles = new Marble[innerRing.Length];
 			for (int i = 0; i < innerRing.Length; i++) {
@@ -251,7 +251,7 @@ public class GameManager : MonoBehaviour
 			RemoveColor(place);
 		} else if(copyMode) {
 			// Tapping another copy orb sets the chosen orb pulsing instead of copying.
-			if (jump == -2)
+			if (jump == Marble.PWR_VARIABLE)
 				innerRing[chosenMarble].prepareToRelease = true;
 			else {
 				MusicManagerHelper.PlaySound(MusicManager.instance.powerupActivated);
@@ -280,12 +280,12 @@ public class GameManager : MonoBehaviour
 			}
 
 			// Negative jump values mark special orbs: -3 shuffles and -2 copies.
-			if (jump == -3){ // Orb to shuffle
+			if (jump == Marble.PWR_SHUFFLE){ // Orb to shuffle
 				// Show the proper message
 				shuffleMode = true;
 				PowerupManager.instance.hint.enabled = true;
 				PowerupManager.instance.hint.text = "Tap again to shuffle.";
-			} else if (jump == -2) { // Orb to copy
+			} else if (jump == Marble.PWR_VARIABLE) { // Orb to copy
 				// Show the proper message
 				copyMode = true;
 				PowerupManager.instance.hint.enabled = true;
@@ -302,30 +302,30 @@ public class GameManager : MonoBehaviour
 		// Clockwise distance from the chosen orb to the target. Example with 12 orbs, chosen 10
 		// and target 2: (12 + 2 - 10) % 12 = 4, which is under 6, so the orbs after the chosen one
 		// move back by one. Otherwise the orbs on the other side move forward.
-		int temp = (innerRing.Length + target - chosenMarble) % innerRing.Length;
-		if(temp < innerRing.Length / 2){
-			PlaceRingPart((chosenMarble + 1) % innerRing.Length, temp, -1, time);
+		int distance = (innerRing.Length + target - chosenMarble) % innerRing.Length;
+		if(distance < innerRing.Length / 2){
+			PlaceRingPart((chosenMarble + 1) % innerRing.Length, distance, -1, time);
 		}else{
-			PlaceRingPart((chosenMarble - 1) % innerRing.Length, innerRing.Length - temp - 1, 1, time);
+			PlaceRingPart((chosenMarble - 1) % innerRing.Length, innerRing.Length - distance - 1, 1, time);
 		}
 	}
 
 	// Sets marbles between 2 given indecies to their current positions
 	public void FixChosen(int target){
 		int head, step;
-		int temp = (innerRing.Length + target - chosenMarble) % innerRing.Length;
+		int distance = (innerRing.Length + target - chosenMarble) % innerRing.Length;
 		// This split must match PlaceChosen and MoveChosen, or orbs snap to slots other than the
 		// ones they were animated toward.
-		if(temp < innerRing.Length / 2){
+		if(distance < innerRing.Length / 2){
 			head = (chosenMarble + 1) % innerRing.Length;
 			step = 1;
 		}else{
 			head = (chosenMarble - 1) % innerRing.Length;
-			temp = innerRing.Length - temp - 1;
+			distance = innerRing.Length - distance - 1;
 			step = -1;
 		}
 
-		for(int i = 0; i < temp; i++){
+		for(int i = 0; i < distance; i++){
 			innerRing[(innerRing.Length + head + step * i) % innerRing.Length].transform.localPosition = Animations.GetCirclePosition((innerRing.Length + head + step * i) % innerRing.Length, innerRing.Length);
 		}
 	}
@@ -345,14 +345,14 @@ public class GameManager : MonoBehaviour
 		innerRing[chosenMarble].Jumped();
 
 		Marble tempMarble = innerRing[chosenMarble];
-		int temp = (innerRing.Length + target - chosenMarble) % innerRing.Length;
-		if(temp < innerRing.Length / 2){
+		int distance = (innerRing.Length + target - chosenMarble) % innerRing.Length;
+		if(distance < innerRing.Length / 2){
 			// The short side shifts back one slot and the jumper lands on the target. On the long
 			// side the shift goes the other way, so the jumper lands one slot past the target.
-			MoveRingPart((chosenMarble + 1) % innerRing.Length, temp, -1, speed);
+			MoveRingPart((chosenMarble + 1) % innerRing.Length, distance, -1, speed);
 			PlaceMarble(tempMarble, target, movement, speed);
 		}else{
-			MoveRingPart((chosenMarble - 1) % innerRing.Length, innerRing.Length - temp - 1, 1, speed);
+			MoveRingPart((chosenMarble - 1) % innerRing.Length, innerRing.Length - distance - 1, 1, speed);
 			PlaceMarble(tempMarble, (target + 1) % innerRing.Length, movement, speed);
 		}
 
@@ -437,20 +437,20 @@ public class GameManager : MonoBehaviour
 		// The removed marbles are reused only after their removal animation has ended.
 		yield return new WaitForSeconds(animationTime);
 		marbles.Clear();
-		Stack<Marble> temp = new Stack<Marble>();
+		Stack<Marble> nextRemoved = new Stack<Marble>();
 		// Priority order: shuffle orbs (-3), then copy orbs (-2), then plain runs. Only one kind
 		// is resolved per pass, and the recursive call handles whatever remains.
-		bool foundSequences = FoundSpecialSequences(-3, temp, reuse);
+		bool foundSequences = FoundSpecialSequences(Marble.PWR_SHUFFLE, nextRemoved, reuse);
 		if (!foundSequences) {
-			foundSequences = FoundSpecialSequences(-2, temp, reuse);
+			foundSequences = FoundSpecialSequences(Marble.PWR_VARIABLE, nextRemoved, reuse);
 		}
 		if(!foundSequences)
-			foundSequences = FoundSequences(temp, reuse, marbles, new SortedList<int, Marble>(new DuplicateKeyComparer<int>()));
+			foundSequences = FoundSequences(nextRemoved, reuse, marbles, new SortedList<int, Marble>(new DuplicateKeyComparer<int>()));
 
 		// Each pass removes orbs and checks again before any refill. Only when nothing more
 		// matches are the empty slots refilled.
 		if(foundSequences)
-			StartCoroutine(RemoveMarbles(temp, reuse, marbles, round + 1));
+			StartCoroutine(RemoveMarbles(nextRemoved, reuse, marbles, round + 1));
 		else{
 			System.Action callback = CheckForSequences;
 			for(int i = 0; i < innerRing.Length; i++){
@@ -519,9 +519,9 @@ public class GameManager : MonoBehaviour
 		List<Marble> marbles = new List<Marble>();
 		Stack<Marble> removed = new Stack<Marble>();
 
-		sequenceExists = FoundSpecialSequences(-3, removed);
+		sequenceExists = FoundSpecialSequences(Marble.PWR_SHUFFLE, removed);
 		if (!sequenceExists) {
-			sequenceExists = FoundSpecialSequences(-2, removed);
+			sequenceExists = FoundSpecialSequences(Marble.PWR_VARIABLE, removed);
 		}
 		if(!sequenceExists){
 			int st = 0, en = innerRing.Length - 1;

@@ -52,23 +52,23 @@ public class GyroRotate : MonoBehaviour
 		if (gyroMode && !animated && Input.acceleration != Vector3.zero)
 		{
 			Quaternion localRotation = objectsToRotate[0].transform.localRotation;
-			Quaternion quaternion = Quaternion.LookRotation(Input.acceleration, Vector3.forward);
+			Quaternion tiltRotation = Quaternion.LookRotation(Input.acceleration, Vector3.forward);
 			// Keeps only the z and w parts so the board turns about the screen axis alone.
-			Quaternion b = new Quaternion(0f, 0f, quaternion.z, quaternion.w);
-			Quaternion localRotation2 = Quaternion.RotateTowards(localRotation, b, turningRate * Time.deltaTime);
+			Quaternion targetRotation = new Quaternion(0f, 0f, tiltRotation.z, tiltRotation.w);
+			Quaternion nextRotation = Quaternion.RotateTowards(localRotation, targetRotation, turningRate * Time.deltaTime);
 			// Rotation begins only past 45 degrees but, once started, continues down to 20, giving
 			// hysteresis against jitter.
-			if (!rotated && !(b.eulerAngles.z < 360f - minAngle && b.eulerAngles.z > minAngle))
+			if (!rotated && !(targetRotation.eulerAngles.z < 360f - minAngle && targetRotation.eulerAngles.z > minAngle))
 			{
 				return;
 			}
 			bool nearFlat = Mathf.Abs(Input.acceleration.x) < 0.3 && Mathf.Abs(Input.acceleration.y) < 0.3;
-			if (!nearFlat && b.eulerAngles.z < 360f - rotatedMinAngle && b.eulerAngles.z > rotatedMinAngle)
+			if (!nearFlat && targetRotation.eulerAngles.z < 360f - rotatedMinAngle && targetRotation.eulerAngles.z > rotatedMinAngle)
 			{
 				rotated = true;
 				for (int i = 0; i < objectsToRotate.Length; i++)
 				{
-					objectsToRotate[i].transform.localRotation = localRotation2;
+					objectsToRotate[i].transform.localRotation = nextRotation;
 				}
 				if (!AchievementManager.Get(AchievementManager.ActionEvents.Rotate720).Achieved() && ScrollStore.IsHome())
 				{
@@ -99,7 +99,7 @@ public class GyroRotate : MonoBehaviour
 			}
 			// Release happens when the device lies nearly flat (tighter 0.2 limit) or the angle
 			// returns within 20 degrees of upright.
-			if (rotated && ((Mathf.Abs(Input.acceleration.x) < 0.2 && Mathf.Abs(Input.acceleration.y) < 0.2) || b.eulerAngles.z > 360f - rotatedMinAngle || b.eulerAngles.z < rotatedMinAngle))
+			if (rotated && ((Mathf.Abs(Input.acceleration.x) < 0.2 && Mathf.Abs(Input.acceleration.y) < 0.2) || targetRotation.eulerAngles.z > 360f - rotatedMinAngle || targetRotation.eulerAngles.z < rotatedMinAngle))
 			{
 				if (!AchievementManager.Get(AchievementManager.ActionEvents.Rotate720).Achieved() && ScrollStore.IsHome() && achievementStage % 3 == 2)
 				{
@@ -123,7 +123,7 @@ public class GyroRotate : MonoBehaviour
 				{
 					Vector3 punch;
 					Transform rotate = objectsToRotate[i].transform;
-					if (b.eulerAngles.z < minAngle)
+					if (targetRotation.eulerAngles.z < minAngle)
 					{
 						punch = power * Vector3.forward;
 					}
@@ -154,7 +154,7 @@ public class GyroRotate : MonoBehaviour
 			instance.objectsToRotate[i].transform.rotation = Quaternion.identity;
 		}
 		gyroMode = !gyroMode;
-		QUADETRA.QUADETRAExtendedPlayerPrefs.ExtendedPlayerPrefs.SetBool("gyro_on", gyroMode);
+		QUADETRA.QUADETRAExtendedPlayerPrefs.ExtendedPlayerPrefs.SetBool(GYRO_SETTING_KEY, gyroMode);
 		instance.gameObject.SetActive(gyroMode);
 		return gyroMode;
 	}
@@ -164,7 +164,7 @@ public class GyroRotate : MonoBehaviour
 	/// </summary>
 	public static bool GetState()
 	{
-		gyroMode = QUADETRA.QUADETRAExtendedPlayerPrefs.ExtendedPlayerPrefs.GetBool("gyro_on", def: true);
+		gyroMode = QUADETRA.QUADETRAExtendedPlayerPrefs.ExtendedPlayerPrefs.GetBool(GYRO_SETTING_KEY, def: true);
 		return gyroMode;
 	}
 }

@@ -181,9 +181,9 @@ public class Marble : MonoBehaviour
 
 	void ScoreEffect ()
 	{
-		ScoreEffect console =  Instantiate (GameManager.instance.scoreEffectPrefab, transform.position, Quaternion.identity) as ScoreEffect;
-		console.transform.SetParent (GameManager.instance.UICanvas.transform);
-		console.Init (background.color, removalScore, GameManager.instance.scoreText.transform.position);
+		ScoreEffect effect =  Instantiate (GameManager.instance.scoreEffectPrefab, transform.position, Quaternion.identity);
+		effect.transform.SetParent (GameManager.instance.UICanvas.transform);
+		effect.Init (background.color, removalScore, GameManager.instance.scoreText.transform.position);
 		removalScore = 0;
 	}
 
@@ -233,7 +233,7 @@ public class Marble : MonoBehaviour
 		{
 			for (int i = 0; i < marbles.Length; i++) 
 			{
-				if (marbles [i] == null || logic.color != marbles[i].logic.color || marbles [i].logic.jump < -1) {
+				if (marbles [i] == null || logic.color != marbles[i].logic.color || marbles [i].logic.jump < PWR_INFINITE) {
 					return false;
 				}
 			}
@@ -316,7 +316,7 @@ public class Marble : MonoBehaviour
 			// on 12 slots gives (2+12-3-1)%12 = 10.
 			targets [1] = (logic.place + GameManager.instance.outerRing.Length - logic.jump - 1) % GameManager.instance.outerRing.Length;
 		}
-		else if (logic.jump == -1)
+		else if (logic.jump == PWR_INFINITE)
 		{
 			// The infinite jump may land anywhere except its own place and the slot before it.
 			// That leaves length-2 entries, so the array fills exactly.
@@ -352,8 +352,7 @@ public class Marble : MonoBehaviour
 							selected.enabled = true;
 							for (int i = 0; i < GameManager.instance.innerRing.Length; i++) {
 								if (i != logic.place) {
-									Marble temp = GameManager.instance.innerRing [i];
-									choiceCoroutines.Add (Animations.Wiggle (temp, 7, .1f));
+									choiceCoroutines.Add (Animations.Wiggle (GameManager.instance.innerRing [i], 7, .1f));
 								}
 							}
 						} else {
@@ -447,14 +446,14 @@ public class Marble : MonoBehaviour
 				} 
 				// Return speed: the tween lasts 0.6/t seconds, and t is at least 2, so the return
 				// never takes more than 0.3s.
-				float t = Vector2.Distance (transform.localPosition, Vector2.zero) / (540f - background.bounds.size.y);
+				float t = Vector2.Distance (transform.localPosition, Vector2.zero) / (Animations.RADIUS - background.bounds.size.y);
 				t *= 10;
 				if (t < 2) {
 					t = 2;
 				}
 				GameManager.animated = true;
                 GameManager.instance.ReleaseChoice();
-				transform.DOLocalMove(Animations.GetCirclePosition(logic.place, GameManager.instance.innerRing.Length), .6f / t).OnComplete(() => {
+				transform.DOLocalMove(Animations.GetCirclePosition(logic.place, GameManager.instance.innerRing.Length), Animations.animationTime / t).OnComplete(() => {
 					GameManager.animated = false;
 				});
 			}
@@ -517,8 +516,8 @@ public class Marble : MonoBehaviour
             transform.position = mousePos; 
 
 			// Keeps the dragged marble inside a radius of 540 minus its own height.
-			if (Vector2.Distance (transform.localPosition, Vector2.zero) > 540 - background.bounds.size.y) {
-				transform.localPosition = transform.localPosition.normalized * (540 - background.bounds.size.y);
+			if (Vector2.Distance (transform.localPosition, Vector2.zero) > Animations.RADIUS - background.bounds.size.y) {
+				transform.localPosition = transform.localPosition.normalized * (Animations.RADIUS - background.bounds.size.y);
 			}
 		}
 		else if (draggingStart != Vector2.zero) {
@@ -539,7 +538,7 @@ public class Marble : MonoBehaviour
 					}
 				} else {
 					Vector2 position = Animations.GetCirclePosition (logic.place, GameManager.instance.outerRing.Length);
-					Vector2 longPosition = position.normalized * (540f - background.bounds.size.y);
+					Vector2 longPosition = position.normalized * (Animations.RADIUS - background.bounds.size.y);
 					transform.localPosition = Vector2.Lerp (position, longPosition, (d - 10) / 20);
 				}
 			}

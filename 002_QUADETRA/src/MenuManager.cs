@@ -69,7 +69,7 @@ public class MenuManager : MonoBehaviour {
 
         // Panel x is movement * (targetMenu + minScreen); with minScreen -1 and movement 10, menu
         // 3 slides to 20 and menu 1 to 0.
-        instance.menus.transform.DOLocalMoveX (instance.movement * (targetMenu + instance.minScreen), .6f).SetEase (Ease.OutQuart);
+        instance.menus.transform.DOLocalMoveX (instance.movement * (targetMenu + instance.minScreen), Animations.animationTime).SetEase (Animations.MenuScrollEase);
 	}
 
 	/// <summary>
@@ -93,8 +93,8 @@ public class MenuManager : MonoBehaviour {
 	/// </summary>
 	public static void ResetPosition(){
 		// Release every indicator first so only one stays pressed after the reset.
-		foreach (var item in instance.menuIndicators)
-			item.Release ();
+		foreach (var indicator in instance.menuIndicators)
+			indicator.Release ();
 
 		//Set the panel at home
 		instance.menus.transform.localPosition = Vector2.zero;

@@ -7,8 +7,8 @@ public class ReleaseManager{
 	
 	private int currentRound;
 	
-	private static LinkedList<Level> classicLevelsManager;
-	private static LinkedList<Level> timedLevelsManager;
+	private static LinkedList<Level> classicLevels;
+	private static LinkedList<Level> timedLevels;
 
 	private LinkedListNode<Level> levelNode;
 	
@@ -17,8 +17,8 @@ public class ReleaseManager{
 	/***********************INIT***********************/
 	public ReleaseManager(int jump){
 		maxJump = jump;
-		classicLevelsManager = DataManager.GetClassicLevels();
-		timedLevelsManager = DataManager.GetTimedLevels();
+		classicLevels = DataManager.GetClassicLevels();
+		timedLevels = DataManager.GetTimedLevels();
     }
     
     public void Init(){
@@ -27,9 +27,9 @@ public class ReleaseManager{
 	
 	public void SetMode(bool isClassic){
 		if(isClassic){
-			levelNode = classicLevelsManager.First;
+			levelNode = classicLevels.First;
 		}else{
-			levelNode = timedLevelsManager.First;
+			levelNode = timedLevels.First;
 		}
 	}
 	
@@ -55,36 +55,36 @@ public class ReleaseManager{
 			return;
 		}
 		int id, powerId;
-		Level nextLevel = levelNode.Value;
+		Level level = levelNode.Value;
 		// Every shufflePlace rounds a shuffle marble (id -1, powerId -3) is released, but never
 		// twice in a row. A shufflePlace of 0 would throw a divide-by-zero error here.
-		if(currentRound>0&&currentRound%nextLevel.shufflePlace==0&&!releasedShuffle){
+		if(currentRound>0&&currentRound%level.shufflePlace==0&&!releasedShuffle){
             id = -1;
-            powerId = -3;
+            powerId = Marble.PWR_SHUFFLE;
             releasedShuffle = true;
         }else{
             releasedShuffle = false;
             // One roll is split into bands, from the top down: plain marble above the sum of the
             // three probabilities, then variable power, then infinite power, then empty.
             float roll = Random.Range(0f,1f);
-            if(roll > nextLevel.emptyProb+nextLevel.infinitePwrProb+nextLevel.variablePwrProb){
-                id = Random.Range(0, nextLevel.colors);
+            if(roll > level.emptyProb+level.infinitePwrProb+level.variablePwrProb){
+                id = Random.Range(0, level.colors);
                 if(infinityMode){
-                    powerId = -1;
+                    powerId = Marble.PWR_INFINITE;
                 }else{
                     powerId = RandomJump();
                 }
-            }else if(roll > nextLevel.emptyProb+nextLevel.infinitePwrProb){
+            }else if(roll > level.emptyProb+level.infinitePwrProb){
                 // The variable-power marble has no colour id.
-                powerId = -2;
+                powerId = Marble.PWR_VARIABLE;
                 id = -1;
-            }else if(roll > nextLevel.emptyProb){
-                id = Random.Range(0, nextLevel.colors);
-                powerId = -1;
+            }else if(roll > level.emptyProb){
+                id = Random.Range(0, level.colors);
+                powerId = Marble.PWR_INFINITE;
             }else{
-                id = Random.Range(0, nextLevel.colors);
+                id = Random.Range(0, level.colors);
                 if(infinityMode){
-                    powerId = -1;
+                    powerId = Marble.PWR_INFINITE;
                 }else{
                     powerId = 0;
                 }

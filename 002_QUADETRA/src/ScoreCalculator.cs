@@ -94,14 +94,14 @@ public class ScoreCalculator {
             }else{
 				
 			}
-        }else if(powerup == -2){
+        }else if(powerup == Marble.PWR_VARIABLE){
 			AchievementManager.Get(AchievementManager.ActionEvents.TripleVariable).Achieve();
             specialCombo.ShowComboEffect(scoreText);
             score = 100*scoreMultiplyer;
             for(int i=size; i>3; i--){
                 score += 50*scoreMultiplyer;
             }
-        }else if(powerup == -3){
+        }else if(powerup == Marble.PWR_SHUFFLE){
 			AchievementManager.Get(AchievementManager.ActionEvents.TripleShuffle).Achieve();
             specialCombo.ShowComboEffect(scoreText);
             score = 200*scoreMultiplyer;

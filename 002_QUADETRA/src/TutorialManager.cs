@@ -27,7 +27,7 @@ public class TutorialManager : MonoBehaviour
 		"Drag the 4 to make the last row."
 	};
 
-	Marble[] movers = new Marble[3];
+	Marble[] movers = new Marble[slots.Length];
 	Marble mover;
 	int step;
 	int removing;
