@@ -5,9 +5,9 @@ public class CollectFunction : BaseButtonScript
 {
     private Action collect;
 
-    public void Init(int reward, Action display)
+    public void Init(int reward, Action onCollect)
     {
-        collect = display;
+        collect = onCollect;
     }
 
     protected override void ButtonClickAction()

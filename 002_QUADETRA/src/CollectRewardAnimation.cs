@@ -42,7 +42,7 @@ public class CollectRewardAnimation : MonoBehaviour
             pos.Normalize();
             // Distance is emitterRadius * Random.value / 2, so coins spawn at most half the radius
             // away; radius 2 gives up to 1 unit.
-            var coin = Instantiate(coinEffectPrefab, emitterPosition.position + pos * emitterRadius * Random.value/2, Quaternion.identity) as CoinEffect;
+            var coin = Instantiate(coinEffectPrefab, emitterPosition.position + pos * emitterRadius * Random.value/2, Quaternion.identity);
             coin.transform.SetParent(transform);
             // Flight time ranges from 0.3 to 0.9 seconds.
             coin.Animate(coinTarget.transform.position, 0.6f*(0.5f + Random.value));

@@ -25,8 +25,8 @@ public class FeedbackButtonScript : BaseInternetButtonScript
         Application.OpenURL("mailto:" + EmailTo + "?subject=" + subject + "&body=" + body);
     }
 
-    string EscapeString(string url)
+    string EscapeString(string value)
     {
-        return Uri.EscapeDataString(url);
+        return Uri.EscapeDataString(value);
     }
 }

@@ -28,9 +28,9 @@ public class LeaderboardButtonScript : BaseInternetButtonScript
     protected override void ButtonClickAction()
     {
         Cockpit.WillLeaveForActions();
-        GameServices g = Singleton<GameServices>.Instance;
+        GameServices gameServices = Singleton<GameServices>.Instance;
         // Only the Android leaderboard is passed; iosLeaderboard is not read here.
-        g.ShowLeaderboard(AndroidLeaderboard, TimeScope.AllTime);
+        gameServices.ShowLeaderboard(AndroidLeaderboard, TimeScope.AllTime);
     }
 
     void BackFromAuthentication()

@@ -16,15 +16,15 @@ public class PrefsViewer : MonoBehaviour
     {
         string allPrefs = string.Empty;
 
-        Hashtable hashtable = ExtendedPlayerPrefs.GetAll();
+        Hashtable prefs = ExtendedPlayerPrefs.GetAll();
         // Shows "Empty" rather than a blank panel when no preferences are stored.
-        if (hashtable.Count == 0)
+        if (prefs.Count == 0)
         {
             allPrefs = "Empty";
         }
         else
         {
-            foreach (DictionaryEntry dictionaryEntry in hashtable)
+            foreach (DictionaryEntry dictionaryEntry in prefs)
             {
                 allPrefs += dictionaryEntry.Key + " = " + dictionaryEntry.Value + "\n";
             }

@@ -242,7 +242,7 @@ namespace QUADETRA {
 
 			// Resources.Load gives null when no prefab has this name, and Instantiate then throws,
 			// so the names "CP Canvas V" and "CP Canvas H" must exist under a Resources folder.
-			cpCanvas = UnityEngine.Object.Instantiate(Resources.Load(cpCanvasName) as GameObject) as GameObject;
+			cpCanvas = UnityEngine.Object.Instantiate(Resources.Load(cpCanvasName) as GameObject);
 			cpCanvasImage = cpCanvas.transform.Find(CP_CANVAS_IMAGE).gameObject;
 
 			adIsShowing = true;
@@ -261,7 +261,7 @@ namespace QUADETRA {
 			}
 
 			// The click handler does not close the canvas. Only the cancel path destroys it.
-			Sprite cpSprite = (Sprite) (ConvertTextureToSprite(cpTexture));
+			Sprite cpSprite = ConvertTextureToSprite(cpTexture);
 			if(cpSprite == null)
 			{
 				return;
@@ -517,9 +517,9 @@ namespace QUADETRA {
 
 			Directory.CreateDirectory(CrossPromotionCachePath);
 
-			byte[] _bytes = texture.EncodeToPNG();
+			byte[] pngBytes = texture.EncodeToPNG();
 			string cpCachePath = CrossPromotionCachePath + cpDisplayName + CP_CACHED_FILE_EXTENSION;
-			File.WriteAllBytes(cpCachePath, _bytes);
+			File.WriteAllBytes(cpCachePath, pngBytes);
 
 			return cpCachePath;
 		}

@@ -86,14 +86,14 @@ namespace QUADETRA.QUADETRACockpit
 
 		bool IsCallForPromotion(POPs pop, POPProperties properties)
 		{
-			int n;
-			if (!calls.TryGetValue(pop, out n) && properties.ResetOnLaunch == 0)
-				n = ExtendedPlayerPrefs.GetInt(CALLS_KEY + pop);
-			calls[pop] = ++n;
-			ExtendedPlayerPrefs.SetInt(CALLS_KEY + pop, n);
-			if (n < properties.StartInterval)
+			int callCount;
+			if (!calls.TryGetValue(pop, out callCount) && properties.ResetOnLaunch == 0)
+				callCount = ExtendedPlayerPrefs.GetInt(CALLS_KEY + pop);
+			calls[pop] = ++callCount;
+			ExtendedPlayerPrefs.SetInt(CALLS_KEY + pop, callCount);
+			if (callCount < properties.StartInterval)
 				return false;
-			return properties.Interval > 0 ? (n - properties.StartInterval) % properties.Interval == 0 : n == properties.StartInterval;
+			return properties.Interval > 0 ? (callCount - properties.StartInterval) % properties.Interval == 0 : callCount == properties.StartInterval;
 		}
 
 		public bool HasRewardedVideo()

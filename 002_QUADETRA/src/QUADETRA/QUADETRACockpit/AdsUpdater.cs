@@ -30,8 +30,8 @@ namespace QUADETRA.QUADETRACockpit
 
             Logger.d(Logger.Type.Cockpit, "Initializing ads updater...");
             yosh = Yosh.Instance;
-            // Init expects three StepFinished calls; only the cross-promotion callback is shown
-            // calling it, so the other two must come from the pop and priority setup.
+            // Init expects three StepFinished calls: one each from the pop setup, the priority
+            // setup and the cross-promotion callback.
             stepsToInitialize = 3;
         }
 
@@ -128,12 +128,12 @@ namespace QUADETRA.QUADETRACockpit
             InitCrossPromotions(promotions);
         }
 
-        private void InitCrossPromotions(JArray crossPromotionsJObject)
+        private void InitCrossPromotions(JArray promotionsData)
         {
             // Subscribe before creating the instance so an initialization that completes during
             // the call is not missed.
             CrossPromotions.OnInitialized += CrossPromotionsInitialized;
-            CrossPromotions crossPromotions = CrossPromotions.Instance(crossPromotionsJObject);
+            CrossPromotions.Instance(promotionsData);
         }
 
         private void CrossPromotionsInitialized()

@@ -431,7 +431,7 @@ namespace QUADETRA.QUADETRACockpit
 		{
 			cockpitProgress.StepReached ();
 			AdsUpdater.OnInitialized += AdsUpdaterOnInitialized;
-			AdsUpdater updater = AdsUpdater.Instance(user.Id, game.Id);
+			AdsUpdater.Instance(user.Id, game.Id);
 		}
 
 		private void AdsUpdaterOnInitialized ()

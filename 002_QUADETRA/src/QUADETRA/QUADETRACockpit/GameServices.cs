@@ -106,10 +106,10 @@ namespace QUADETRA.QUADETRACockpit
                 // if initialized check if user authenticated otherwise they will be posted on init - Social.localUser.Authenticated
                 if (IsUserAuthenticated())
                 {
-                    Social.ReportScore(score, leaderboardId, (bool obj) =>
+                    Social.ReportScore(score, leaderboardId, (bool success) =>
                     {
                         if (callback != null)
-                            callback(obj);
+                            callback(success);
                     });
                 }
                 else if (callback != null)

@@ -47,7 +47,7 @@ namespace QUADETRA.QUADETRACockpit
 					{
 						QUADETRALogger.Logger.e (QUADETRALogger.Logger.Type.Cockpit, "Register user - response is null");
 						if(callback != null)
-							callback (0, REGISTER_FAILED_ERROR);
+							callback (USER_ID_DOES_NOT_EXIST, REGISTER_FAILED_ERROR);
 						return;
 					}
 
@@ -55,7 +55,7 @@ namespace QUADETRA.QUADETRACockpit
 					{
 						QUADETRALogger.Logger.e (QUADETRALogger.Logger.Type.Cockpit, "Register user response error - "+response.Message);
 						if(callback != null)
-							callback (0, REGISTER_FAILED_ERROR);
+							callback (USER_ID_DOES_NOT_EXIST, REGISTER_FAILED_ERROR);
 						return;
 					}
 
@@ -68,7 +68,7 @@ namespace QUADETRA.QUADETRACockpit
 								if(callback != null)
 								{
 									QUADETRALoom.Loom.DispatchToMainThread(() => {
-										callback (0, REGISTER_FAILED_ERROR);
+										callback (USER_ID_DOES_NOT_EXIST, REGISTER_FAILED_ERROR);
 									});
 								}
 								return;
@@ -112,7 +112,7 @@ namespace QUADETRA.QUADETRACockpit
 								if (callback != null) 
 								{
 									QUADETRALoom.Loom.DispatchToMainThread(() => {
-										callback(0, REGISTER_FAILED_ERROR);
+										callback(USER_ID_DOES_NOT_EXIST, REGISTER_FAILED_ERROR);
 									});
 								}
 							}
@@ -250,7 +250,7 @@ namespace QUADETRA.QUADETRACockpit
 		private Dictionary<string, string> UserParamsToDict(string platform, int gameId, string deviceIdentifier, string deviceModel, string systemVersion,
 			string language, string location, string gameVersion, bool pushNotifications, string pushToken, bool deviceJailbroken, string gameCenterUsername)
 		{
-			Dictionary<string, string> dict = new Dictionary<string, string> ()
+			return new Dictionary<string, string> ()
 			{
 				{"platform", platform},
 				{"gameId", gameId.ToString ()},
@@ -265,8 +265,6 @@ namespace QUADETRA.QUADETRACockpit
 				{"deviceJailbroken", deviceJailbroken ? "1" : "0"},
 				{"gameCenterUsername", gameCenterUsername}
 			};
-
-			return dict;
 		}
 
 		public void Login()

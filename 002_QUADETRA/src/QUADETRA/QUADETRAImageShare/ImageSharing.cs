@@ -11,7 +11,6 @@ namespace QUADETRA.QUADETRAImageShare
         {
             // Waits until the frame has finished rendering before encoding the texture.
             yield return new WaitForEndOfFrame();
-            string url = shareUrl;
             byte[] bytes = shareInmage.EncodeToPNG();
 
             // Always the same file name, so each share overwrites the previous image.
@@ -26,7 +25,7 @@ namespace QUADETRA.QUADETRAImageShare
             intentObject.Call<AndroidJavaObject>("setType", "image/*");
 
             // The link is put on its own line after the text.
-            intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), shareText + "\n" + url);
+            intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), shareText + "\n" + shareUrl);
 
             AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
             AndroidJavaClass fileClass = new AndroidJavaClass("java.io.File");

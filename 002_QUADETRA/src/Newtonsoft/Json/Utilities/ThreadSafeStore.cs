@@ -49,16 +49,16 @@ namespace Newtonsoft.Json.Utilities
                 }
                 else
                 {
-                    TValue value2;
-                    if (_store.TryGetValue(key, out value2))
+                    TValue storedValue;
+                    if (_store.TryGetValue(key, out storedValue))
                     {
-                        return value2;
+                        return storedValue;
                     }
                     // Writers copy the dictionary and swap in the copy, so lock-free readers never
                     // see a dictionary while it is being changed.
-                    Dictionary<TKey, TValue> dictionary = new Dictionary<TKey, TValue>(_store);
-                    dictionary[key] = value;
-                    _store = dictionary;
+                    Dictionary<TKey, TValue> newStore = new Dictionary<TKey, TValue>(_store);
+                    newStore[key] = value;
+                    _store = newStore;
                 }
 
                 return value;
