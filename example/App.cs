@@ -27,7 +27,7 @@ public static class App
 	public static void Start(string mode, string dataDir, int seed, Action beforeFirstScene = null)
 	{
 		Directory.CreateDirectory(dataDir);
-		Host.Reset(dataDir, Path.Combine(Root, "002_QUADETRA", "StreamingAssets"), Path.Combine(Root, "002_QUADETRA", "Resources"), seed);
+		Host.Reset(dataDir, Path.Combine(Root, "StreamingAssets"), Path.Combine(Root, "Resources"), seed);
 		if (started) FreshStatics.Reset();
 		started = true;
 		Scenes.Register();
