@@ -107,12 +107,12 @@ public static class Animations
 	/// </summary>
 	public static Vector3 GetCirclePosition(float place, int length, float rad = RADIUS)
 	{
-		return new Vector3(rad * Mathf.Sin(Mathf.PI * 2f * place / (float)length), rad * Mathf.Cos(Mathf.PI * 2f * place / (float)length), 0f);
+		return new Vector3(rad * Mathf.Sin(Mathf.PI * 2f * place / length), rad * Mathf.Cos(Mathf.PI * 2f * place / length), 0f);
 	}
 
 	public static Quaternion GetCircleRotation(float place, int length)
 	{
-		return Quaternion.Euler(0f, 0f, (0f - place) * 360f / (float)length);
+		return Quaternion.Euler(0f, 0f, -place * 360f / length);
 	}
 
 	/// <summary>
@@ -121,7 +121,7 @@ public static class Animations
 	/// </summary>
 	public static Quaternion GetCircleRotationInverse(float place, int length)
 	{
-		return Quaternion.Euler(0f, 0f, -(place * 360f / (float)length - 180f));
+		return Quaternion.Euler(0f, 0f, -(place * 360f / length - 180f));
 	}
 
 	static Vector2 LinearLerp(Vector2 startPos, Vector2 endPos, float time)
@@ -227,7 +227,7 @@ public static class Animations
 		i += Time.deltaTime * rate;
 		while (i < 1f)
 		{
-			score.text = ((int)((float)scoreFrom * (1f - i) + (float)scoreTo * i)).ToString();
+			score.text = ((int)(scoreFrom * (1f - i) + scoreTo * i)).ToString();
 			i += Time.deltaTime * rate;
 			yield return null;
 		}

@@ -11,7 +11,7 @@ public class BumpEffect : MonoBehaviour
 	{
 		if (ps == null || !ps.IsAlive())
 		{
-			Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 	}
 }

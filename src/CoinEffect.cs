@@ -10,16 +10,16 @@ public class CoinEffect : MonoBehaviour
 	/// </summary>
 	public void Animate(Vector2 target, float time)
 	{
-		base.transform.DOMoveX(target.x, time).SetEase(Ease.InCubic);
-		base.transform.DOMoveY(target.y, time).OnComplete(delegate
+		transform.DOMoveX(target.x, time).SetEase(Ease.InCubic);
+		transform.DOMoveY(target.y, time).OnComplete(delegate
 		{
-			Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		});
 		// Starts fully transparent so the fade to 1 reads as appearing.
 		GetComponent<SpriteRenderer>().DOFade(0f, 0f);
 		GetComponent<SpriteRenderer>().DOFade(1f, time / 2f).OnComplete(delegate
 		{
-			base.transform.DOScale(0f, time / 2f);
+			transform.DOScale(0f, time / 2f);
 		});
 	}
 }

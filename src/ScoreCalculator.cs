@@ -210,7 +210,7 @@ public class ScoreCalculator {
 			}else{
 				mode = AndroidLeaderboards.Timed;
 			}
-            Singleton<GameServices>.Instance.PostScore((long)score, mode);
+            Singleton<GameServices>.Instance.PostScore(score, mode);
 			#pragma warning disable 162
 			// Posts once and then resets, so calling this twice sends the score only once.
 			score = 0;
