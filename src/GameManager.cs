@@ -216,7 +216,7 @@ public class GameManager : MonoBehaviour
 		}
 	}
 
-	//push an e ect of a marble thats chosen and all its targets
+	//push an effect of a marble thats chosen and all its targets
 	public void Jump (int place, int jump, Color color)
 	{
 		if(selectionModeNumbers){
